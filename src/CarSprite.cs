@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Copying the struct shares the same listSprite array.
+/// </summary>
+[Serializable]
+public struct CarSprite
+{
+    public Sprite[] listSprite;
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+[RequireComponent(typeof(ItemView))]
+public class DroneItem : AbsItemInGame
+{
+	[SerializeField]
+	private ItemView itemViewer;
+
+	public override void Init(Vector3 posStart, AbsEnemyController enemySpawnThis)
+	{
+		base.Init(posStart, enemySpawnThis);
+		itemViewer.Init();
+	}
+
+	/// <summary>
+	/// Plays the pickup sound and reports job ids 216 and 217 to job listeners.
+	/// </summary>
+	public override void HandleItemCollection()
+	{
+		AudioAssistant.Shot("drone_collect");
+		scenePlayController.evenGamePlayManager.UpdateJobData(216);
+		scenePlayController.evenGamePlayManager.UpdateJobData(217);
+	}
+
+	/// <summary>
+	/// The viewer is told before the base Die runs.
+	/// </summary>
+	public override void Die()
+	{
+		itemViewer.Die();
+		base.Die();
+	}
+}

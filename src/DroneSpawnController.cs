@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Picks drone ids through an algorithm chosen by tutorial state and places each drone in a slot.
+/// </summary>
+public class DroneSpawnController : MonoBehaviour
+{
+	[HideInInspector]
+	public ScenePlayController scenePlayController;
+
+	private ISpawnDroneAlgorithm spawnDroneAlgorithm;
+
+	/// <summary>
+	/// Must run before any spawn request, because the algorithm is created and bound here.
+	/// </summary>
+	public void Init(ScenePlayController scenePlayController)
+	{
+		this.scenePlayController = scenePlayController;
+		SetUpSpawnAlgorithm();
+	}
+
+	public void RequestSpawnDrone(DronePositionState posSpawn)
+	{
+		SpawnDrone(posSpawn);
+	}
+
+	private void SpawnDrone(DronePositionState posStart)
+	{
+		int num = (int)spawnDroneAlgorithm.SpawnDrone();
+		// If the algorithm picks id 55 while a DRONE_FREEZE drone is in play, id 50 is spawned
+		// instead.
+		if (num == 55 && HaveDrone(IdDrone.DRONE_FREEZE))
+		{
+			num = 50;
+		}
+		BaseDroneController baseDroneController = scenePlayController.poolManager.SpawnDrone(num);
+		// Maps the drone id to its row in listDataDrone.
+		int index = DataConfig.HASH_ID_DRONE[num];
+		// The anchor is set and the drone is listed before Init runs.
+		baseDroneController.SetParentPos(posStart);
+		scenePlayController.listDroneController.Add(baseDroneController);
+		DroneInventory droneData = DataController.instance.UserProfile.GetDataDrone(num);
+		baseDroneController.Init(scenePlayController, droneData.level, posStart.index, DataController.instance.dataInput.listDataDrone[index]);
+	}
+
+	private bool HaveDrone(IdDrone idDrone)
+	{
+		List<BaseDroneController> list = scenePlayController.listDroneController;
+		for (int i = 0; i < list.Count; i++)
+		{
+			if (list[i].id == (int)idDrone)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void ResetPositionDrone()
+	{
+		for (int i = 0; i < scenePlayController.listDroneController.Count; i++)
+		{
+			// Each drone is re-seated by its list index, so slots follow list order.
+			scenePlayController.listDroneController[i].ResetPosition(i);
+		}
+	}
+
+	public void DestroyAllDrone()
+	{
+		for (int i = 0; i < scenePlayController.listDroneController.Count; i++)
+		{
+			scenePlayController.listDroneController[i].ForceDestroy();
+		}
+	}
+
+	public void SetUpSpawnAlgorithm()
+	{
+		// Only the first-time tutorial at step 1 uses SpawnDroneAlgorithm2.
+		if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
+		{
+			spawnDroneAlgorithm = new SpawnDroneAlgorithm2();
+		}
+		else
+		{
+			spawnDroneAlgorithm = new SpawnDroneAlgorithm1();
+		}
+		spawnDroneAlgorithm.Init(this);
+	}
+}

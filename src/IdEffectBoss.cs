@@ -1,0 +1,7 @@
+public enum IdEffectBoss
+{
+    /// <summary>
+    /// The only member, with value 0.
+    /// </summary>
+    FX_SHIELD
+}

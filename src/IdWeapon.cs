@@ -1,0 +1,25 @@
+public enum IdWeapon
+{
+    /// <summary>
+    /// Implicit values 0 to 18, with BULLET_HOMMING at 18. Inserting a member shifts later ones.
+    /// </summary>
+    BULLET_SHIP_BLUE,
+    BULLET_SHIP_YELLOW,    
+    BULLET_SHIP_GREEN,
+    BULLET_SHIP_PURPLE,
+    BULLET_SHIP_PINK,
+    MISSILE_BOSS,
+    BULLET_ENEMY,
+    HOMING_ROCKET_DRONE,
+    BULLET_NORMAL_DRONE,
+    BULLET_MISSILE_DRONE,
+    BULLET_BOSS,
+    BULLET_TEMPEST_HOMING,
+    BULLET_DRONE_BOSS_2,
+    ROCKET_DFA,
+    BULLET_MACHINE_GUN_DFA,
+    BULLET_RAPID,
+    BULLET_PIERCING,
+    BULLET_AOE,
+    BULLET_HOMMING
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PickupInventory : AbsItemInventory
+{
+    public int level;
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+
+public class SceneMenuController : BaseScene
+{
+
+    [SerializeField] private UISceneMenuController sceneUIControllerPrefab;
+
+    private UISceneMenuController sceneUIControllerIns;
+
+    [SerializeField] private EventMainMenuManager sceneEventManager;
+    [SerializeField] private Camera cameraMain;
+
+
+    private bool isInit;
+
+    private float tempCounter;
+    private float tempDeltaTime;
+
+   
+    void Start()
+    {
+        Time.timeScale = 1;
+        ResultCollection.Instance.currentScene = "00 MainMenu";
+
+        DataController.instance.UpdateCameraCanvasGlobal(cameraMain);
+        sceneEventManager.Init();
+        sceneUIControllerIns = Instantiate(sceneUIControllerPrefab);
+        sceneUIControllerIns.Init(cameraMain);
+
+
+        // deltaTime is captured once at Start, so the per-second timer counts by that fixed step,
+        // not by real time.
+        tempDeltaTime = Time.deltaTime;
+
+        CheckUnlock();
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+        sceneUIControllerIns.UpdateState();
+        UpdateEachSecond();
+
+    }
+
+    private void UpdateEachSecond()
+    {
+        tempCounter -= tempDeltaTime;
+        if(tempCounter > 0)
+        {
+            return;
+        }
+        // The first call runs at once, since the counter starts at zero, and then about once a
+        // second.
+        tempCounter = 1.0f;
+
+        sceneUIControllerIns.UpdateEachSecond();
+    }
+
+    protected override void OnBaseBack()
+    {
+        Debug.Log("OnBaseBack CallAndroid.Instance.GetChannel() = " + CallAndroid.Instance.GetChannel());
+        base.OnBaseBack();
+        // While a level-up request is open, back only runs the base handling.
+        if (UISceneMenuController.instance.IsRequestingLevelUp == true)
+        {
+            return;
+        }
+        // On the Oppo and Vivo channels, back exits the game directly instead of showing the quit
+        // popup.
+        if (CallAndroid.Instance.GetChannel() == Channel.Oppo || CallAndroid.Instance.GetChannel() == Channel.Vivo)
+        {
+            CallAndroid.Instance.ExitGame();
+        }
+        else
+        {
+            sceneEventManager.OnClickOpenExtraPanel((int)TypeOpenScene.POPUP_QUIT_GAME, false);
+        }
+    }
+
+    /// <summary>
+    /// Unlocks pick-ups and missions by level when the menu loads: FLAME at 15, missions at 22,
+    /// PIRATE at 34. Each unlocks only once.
+    /// </summary>
+    private void CheckUnlock()
+    {
+        DataController dataCtrl = DataController.instance;
+        if(dataCtrl.UserProfile.IsThisPickUpUnlocked(PickUpCollection.FLAME) == false)
+        {
+            if (dataCtrl.UserProfile.dataPlayer.level >= 15)
+            {
+                dataCtrl.UserProfile.UnlockPickUp(PickUpCollection.FLAME);
+            } 
+        }
+
+        if (dataCtrl.UserProfile.IsThisPickUpUnlocked(PickUpCollection.PIRATE) == false)
+        {
+            if (dataCtrl.UserProfile.dataPlayer.level >= 34)
+            {
+                dataCtrl.UserProfile.UnlockPickUp(PickUpCollection.PIRATE);
+            }
+        }
+
+        if(dataCtrl.UserProfile.dataPlayer.isActiveMission == false)
+        {
+            if(dataCtrl.UserProfile.dataPlayer.level >= 22)
+            {
+                dataCtrl.UserProfile.UpdateActiveMission();
+            }
+        }
+    }
+}

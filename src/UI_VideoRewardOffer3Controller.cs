@@ -1,0 +1,21 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Same as the base offer, but it hides itself after payout instead of reporting completion.
+/// </summary>
+public class UI_VideoRewardOffer3Controller : UI_VideoRewardController
+{
+    public override void SoundNPC()
+    {
+        AudioAssistant.Shot("Sound_NPC_03");
+    }
+
+    public override IEnumerator DelayToShowPresent()
+    {
+        yield return CoroutineUtil.WaitForRealSeconds(1.5f);
+        gameObject.SetActive(false);
+    }
+}
