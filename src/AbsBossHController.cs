@@ -169,9 +169,6 @@ public class AbsBossHController : AbsBossController
                 break;
         }
 
-        // A new list replaces the old one, so only the last skill set up on a slot is kept; idUbh
-        // then always ends up 0.
-        lstSlotAttack[indexSlot].weapon.listWave = new List<UbhBaseShot>();
         switch (typeSkill)
         {
             case TypeSkill.MachineGunDFA:
@@ -386,10 +383,10 @@ public class AbsBossHController : AbsBossController
 
     protected virtual void ActiveSkill(SlotSkill infoSkill)
     {
-        // Skills pointing at a missing or dead slot are skipped without firing, and no
-        // done-callback is raised for them.
-        if (lstSlotAttack == null || lstSlotAttack.Count <= 0 || infoSkill.indexPosGun >= lstSlotAttack.Count) return;
-        if (lstSlotAttack[infoSkill.indexPosGun].isSlotDie) return;
+        // Skills pointing at a missing or dead slot are skipped without firing, but still count as
+        // done so the state can end.
+        if (lstSlotAttack == null || lstSlotAttack.Count <= 0 || infoSkill.indexPosGun >= lstSlotAttack.Count) { OnSkillInStateAttackDone(); return; }
+        if (lstSlotAttack[infoSkill.indexPosGun].isSlotDie) { OnSkillInStateAttackDone(); return; }
 
         switch (infoSkill.typeSkill)
         {

@@ -207,7 +207,7 @@ public class AbsEnemyController : MonoBehaviour, IHealth
 
     public virtual void UpdateJob()
     {
-        sceneController.evenGamePlayManager.OnEnemyDie(this, infoParameter.scoreForVehilce);
+        sceneController.evenGamePlayManager.OnEnemyDie?.Invoke(this, infoParameter.scoreForVehilce);
         // Numbers passed to UpdateJobData are mission job ids.
         sceneController.evenGamePlayManager.UpdateJobData(214);
         sceneController.evenGamePlayManager.UpdateJobData(210);

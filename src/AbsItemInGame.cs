@@ -80,13 +80,13 @@ public class AbsItemInGame : MonoBehaviour
         gameObject.AddComponent<SortLayer>();
         widthItemDivide2 = mSprite.bounds.size.x * 0.5f;
         ZoneItem();
-        InitListenObserver();
     }
 
     /// <param name="enemySpawnThis">Có thể null nếu nó không có</param>
     public virtual void Init(Vector3 posStart, AbsEnemyController enemySpawnThis)
     {
         this.enemySpawnThis = enemySpawnThis;
+        InitListenObserver();
         mTrans.position = posStart;
         mObj.SetActive(true);
 
@@ -281,7 +281,7 @@ public class AbsItemInGame : MonoBehaviour
         if (this.tempPosItem.y > this.temPosShip.y - 3f)
         {
             this.tempPosItem = Vector3.MoveTowards(this.tempPosItem, this.scenePlayController.shipController.transform.position, Time.deltaTime * this.speedItemWithMagnet);
-            this.tempPosItem.x -= this.distanceBetweenItemAndShip * Time.deltaTime;
+            this.tempPosItem.x += Mathf.Sign(this.temPosShip.x - this.tempPosItem.x) * this.distanceBetweenItemAndShip * Time.deltaTime;
             this.mTrans.position = this.tempPosItem;
         }
         else

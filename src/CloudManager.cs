@@ -13,6 +13,7 @@ public class CloudManager : AbsBonus {
 
 	private float zStart;
 	private float tempZ;
+	private bool isListenEndBonus;
 
 	public override void Init(Vector3 posStart) {
 		base.Init(posStart);
@@ -27,8 +28,9 @@ public class CloudManager : AbsBonus {
 
 		ZoomIn(transform.position.z, 0, DataController.instance.dataFever.timeChangeState);
 
-		// This handler is added on every Init and is not removed here, so repeated Inits add
-		// repeated runs at bonus end.
+		// The handler is added on the first Init only, so each bonus end runs it once.
+		if (isListenEndBonus) return;
+		isListenEndBonus = true;
 		scenePlayController.evenGamePlayManager.OnEndBonusLevel += (idBonus) => {
 			ZoomOut(0, zStart, DataController.instance.dataFever.timeChangeState);
 			// Deactivates once the zoom-out duration has passed, which also stops the coroutines

@@ -117,10 +117,10 @@ public class CounterRegen : MonoBehaviour
 		PlayerPrefs.SetString (stringNextKey, nextTime.ToBinary ().ToString ());
 	}
 
-	public static CounterRegen CreateACounter(string key, TimeSpan theTimeSpan, DelegateOnDoneCount onDone, Transform parent)
+	public static CounterRegen CreateACounter(string key, TimeSpan timer, DelegateOnDoneCount onDoneCount, Transform parent = null)
 	{
 		var clone = DataController.instance.GetCounter ();
-		clone.InitCounter (key, theTimeSpan, onDone);
+		clone.InitCounter (key, timer, onDoneCount);
 		if (parent != null) {
 			clone.transform.SetParent (parent, false);
 		}

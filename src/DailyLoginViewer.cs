@@ -14,10 +14,7 @@ public class DailyLoginViewer : MonoBehaviour
     [SerializeField] Text txtClaim;
     [SerializeField] GameObject notify;
     [SerializeField] Image imageReward;
-    /// <summary>
-    /// Color takes components in the 0 to 1 range, so these values end up clamped to white.
-    /// </summary>
-    readonly Color COLOR_TEXT_CLAIM = new Color(184, 184, 184, 256);
+    readonly Color COLOR_TEXT_CLAIM = new Color32(184, 184, 184, 255);
     DailyLoginController controller;
     List<DailyItem> listItemElements = new List<DailyItem>();
     public void InitConstant(DailyLoginController controller)

@@ -13,7 +13,7 @@ public class DecoGhost : AbsDecorateController
         CoroutineUtil.After(this, 4f, () => { gameObject.SetActive(false); });
         tempPos = Vector3.zero;
         tempPos.y = Random.Range(0f, 3f);
-        InitPosition(tempPos);
+        base.Init(scenePlayController, tempPos);
         animGhost.Play();
     }
 

@@ -36,6 +36,7 @@ public class DragonFever2Controller : MonoBehaviour
 		this.scenePlayController = scenePlayController;
 		timeAppear = skeletonAnimation.Skeleton.Data.FindAnimation(appearAnimationName).Duration;
 		timeDisappear = skeletonAnimation.Skeleton.Data.FindAnimation(disappearAnimationName).Duration;
+		InitObserver();
 	}
 
 	/// <summary>
@@ -47,7 +48,6 @@ public class DragonFever2Controller : MonoBehaviour
 		lazerDragon.InitFirst();
 		gameObject.SetActive(value: true);
 		SetUpAnimation();
-		InitObserver();
 		AudioAssistant.Shot("Dragon_transform");
 	}
 

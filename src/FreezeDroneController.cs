@@ -30,8 +30,8 @@ public class FreezeDroneController : BaseDroneController
     public override void Init(ScenePlayController scenePlayController, int levelBullet, int index, ShopDataDrone dataDrone)
     {
         base.Init(scenePlayController, levelBullet, index, dataDrone);
-        // This call is paired with the 0.83 call in Die; 1.2 * 0.83 is close to 1, so listeners
-        // end up roughly where they started.
+        // This call is paired with the 1 / 1.2 call in Die, so listeners end up where they
+        // started.
         scenePlayController.evenGamePlayManager.OnDroneFreezeChangeSpeed.Invoke(1.2f);
 
         speedDirection = SPEED_DIRECTION.DECREASE;
@@ -118,7 +118,7 @@ public class FreezeDroneController : BaseDroneController
         // Speed is forced back to 1 here, whatever point the ramp had reached.
         scenePlayController.gameSpeedWithFreezeDrone = 1;
         goFreezeDrone.SetActive(false);
-        scenePlayController.evenGamePlayManager.OnDroneFreezeChangeSpeed.Invoke(0.83f);
+        scenePlayController.evenGamePlayManager.OnDroneFreezeChangeSpeed.Invoke(1f / 1.2f);
 
         // Every enemy in the list at death loses the effect, including ones spawned after Init
         // that never got it.

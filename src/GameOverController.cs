@@ -172,11 +172,11 @@ public class GameOverController : AbsExtraScreenController
             }
 
             ProcessPanel.ShowProcessLevel(startPercent, percent);
+            // Exp is committed before the 2 s animation, so a skip during it keeps this pass and
+            // the next pass reads the new level's goal.
+            dataController.UserProfile.UpdateExp(expToAdd);
 
             yield return Yielders.Get(2.0f);
-            // Exp is committed only after the 2 s animation, so the next pass reads the new
-            // level's goal.
-            dataController.UserProfile.UpdateExp(expToAdd);
         }
         isDoneShow = true;
     }

@@ -430,7 +430,7 @@ public class GarageView : MonoBehaviour
             for (int i = 0; i < listGunSetElement.Count; i++)
             {
                 // Highlights only the gun set whose index matches indexGunAdvance.
-                this.listGunSetElement[i].SetBeChoose(i == inventoryData.indexGunAdvance);
+                this.listGunSetElement[i].SetBeChoose(i == (int)inventoryData.indexGunAdvance);
             }
             for (int i = 0; i < 5; i++)
             {
@@ -447,11 +447,11 @@ public class GarageView : MonoBehaviour
                     var index = DataConfig.HASH_ID_VEHICLE[shopDataVehicle.id];
                     this.listSkinSetElement[i].SetIcon(DataController.instance.dataResource.listCarIndexSprite[index].listSprite[i]);
 
-                    var isUnlocked = inventoryData.listStateUnlockSkin[i];
-                    this.listSkinSetElement[i].SetStateUnlocked(isUnlocked);
+                    var isSkinUnlocked = inventoryData.listStateUnlockSkin[i];
+                    this.listSkinSetElement[i].SetStateUnlocked(isSkinUnlocked);
                     // Only an unlocked skin can be shown as chosen; a locked one shows its gem
                     // price instead.
-                    if (isUnlocked)
+                    if (isSkinUnlocked)
                     {
                         this.listSkinSetElement[i].SetBeChoose(i == inventoryData.currentSkin);
                     }

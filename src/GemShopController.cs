@@ -395,7 +395,7 @@ public class GemShopController : AbsMainMenuController
         currentIndexSale = indexSale;
         for (int i = 0; i < listSpecialPacks.Count; i++)
         {
-            if (listSpecialPacks[i].idPack == idPack)
+            if ((int)listSpecialPacks[i].idPack == idPack)
             {
                 ShopDataSpecialPack pack = listSpecialPacks[i];
                 // indexSale must be a valid index into this pack's specialPackInfor. The same
@@ -416,7 +416,7 @@ public class GemShopController : AbsMainMenuController
     {
         for (int i = 0; i < listSpecialPacks.Count; i++)
         {
-            if (listSpecialPacks[i].idPack == currentSalePack)
+            if ((int)listSpecialPacks[i].idPack == currentSalePack)
             {
                 currentSalePack = -1;
                 shopView.SetDeactiveSalePack(i);
@@ -476,14 +476,37 @@ public class GemShopController : AbsMainMenuController
 
     private void RequestBuyItem(string id)
     {
-        System.Console.WriteLine("id = " + id);
+        Billing.Store.RequestPurchase(id, OnStorePaid);
+    }
+
+    private void OnStorePaid(string id)
+    {
+        int indexConsume = System.Array.IndexOf(StringHelper.listPackageIdConsumable, id);
+        if (indexConsume >= 0)
+        {
+            OnBoughtItemConsume(indexConsume);
+            return;
+        }
+
+        OnBoughtItemNonConsume(System.Array.IndexOf(StringHelper.listPackageIdNonConsumable, id));
+    }
+
+    private void GrantPack(ShopDataBasePack pack)
+    {
+        dataController.UserProfile.UpdateReward(pack.idGoodRewardType, pack.GetAmount());
+        ShopDataSpecialPack specialPack = pack as ShopDataSpecialPack;
+        if (specialPack != null && specialPack.IsHaveBonus)
+        {
+            dataController.UserProfile.UpdateReward(TypeGift.COIN, specialPack.AmountCoinBonus);
+        }
+
+        pack.TimeBuyThisItem++;
     }
 
     /// <summary>
     /// This runs after a consumable store purchase finishes. It searches big, mini, middle and
     /// special packs in that order, and stops at the first real-money consumable pack that owns
-    /// idPackDone. It only shows the reward effect and refreshes visibility; no currency is granted
-    /// here.
+    /// idPackDone. It grants that pack's reward, shows the reward effect and refreshes visibility.
     /// </summary>
     private void OnBoughtItemConsume(int idPackDone)
     {
@@ -496,6 +519,7 @@ public class GemShopController : AbsMainMenuController
             }
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -517,6 +541,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -538,6 +563,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -559,6 +585,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -587,6 +614,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -608,6 +636,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -629,6 +658,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -650,6 +680,7 @@ public class GemShopController : AbsMainMenuController
 
             if (pack.IsOwnThisIdPackage(idPackDone))
             {
+                GrantPack(pack);
                 int index = (int)pack.idGoodRewardType;
                 Sprite icon = DataController.instance.dataResource.listIconReward[index];
                 GameObject fx = DataController.instance.dataResource.listFxIconReward[index];
@@ -664,6 +695,7 @@ public class GemShopController : AbsMainMenuController
         {
             // InitState is rerun before the panel opens, so the shop shows the updated pack states
             // behind it.
+            dataController.UserProfile.UpdateBoughtTimeVoyager();
             InitState();
             ResultCollection.Instance.idDroneOpenned = 55;
             EventMainMenuManager.instance.OnClickOpenExtraPanel(22, false);
@@ -854,7 +886,6 @@ public class GemShopController : AbsMainMenuController
             case TradeType.VIDEO_AD:
                 break;
         }
-        RequestBuyItem(pack.consumType == ConsumType.CONSUMABLE ? StringHelper.listPackageIdConsumable[pack.packageStringIndex] : StringHelper.listPackageIdNonConsumable[pack.packageStringIndex]);
     }
 
     public void OnClickBuySpecial(int indexPack)

@@ -18,7 +18,7 @@ public class GoToShopButton : MonoBehaviour
     public void SetStateButton(int index)
     {
         // The button is disabled while the shop tab is already the current tab.
-        btnGotoShop.interactable = !(index == (int)WindowType.SHOP);
+        btnGotoShop.interactable = !(index == (int)TabIndex.GEM_SHOP);
     }
 
     private void OnClickGoToShop()

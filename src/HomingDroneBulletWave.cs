@@ -35,9 +35,6 @@ public class HomingDroneBulletWave : UbhBaseShot
 
     private System.Collections.IEnumerator ShotCoroutine()
     {
-        // Whenever ship is set, the count becomes 1 and replaces any value from UpdateLevelBullet.
-        if (ship != null)
-            m_bulletNum = 1;
         if (m_bulletNum <= 0 || m_bulletSpeed <= 0f)
         {
             yield break;

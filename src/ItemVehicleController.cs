@@ -163,19 +163,19 @@ public class ItemVehicleController : MonoBehaviour
             return;
         }
         switch (idItem) {
-            case (int)IdItemInGame.POWERUP:
+            case (int)IdItemInGame.POWER_UP:
                 AddPowerUp();
                 break;
             case (int)IdItemInGame.DRONE:
                 AddDrone();
                 break;
-            case (int)IdItemInGame.X2_COIN:
+            case (int)IdItemInGame.DOUBLE_COIN:
                 AddDoubleCoin();
                 break;
             case (int)IdItemInGame.MAGNET:
                 AddMagnet(vehicleController.infoParameterShip.maxTimeMagnet);
                 break;
-            case (int)IdItemInGame.NITRO_BOOSTER:
+            case (int)IdItemInGame.BOOSTER_NITRO:
                 AddNitroBooster();
                 break;
             case (int)IdItemInGame.HP:
@@ -396,7 +396,7 @@ public class ItemVehicleController : MonoBehaviour
     {
         fx_X2Rep.SetActive(true);
         vehicleController.stateParameterShip.is2xCoin = true;
-        scenePlayController.evenGamePlayManager.OnActiveRepBoost.Invoke();
+        scenePlayController.evenGamePlayManager.OnActiveRepBoost?.Invoke();
     }
 
     public void ActiveFever1() {
@@ -493,7 +493,7 @@ public class ItemVehicleController : MonoBehaviour
     {
         fx_X2Rep.SetActive(false);
         vehicleController.stateParameterShip.is2xCoin = false;
-        scenePlayController.evenGamePlayManager.OnDeActiveRepBoost.Invoke();
+        scenePlayController.evenGamePlayManager.OnDeActiveRepBoost?.Invoke();
     }
 
     public void DeactiveFever1()

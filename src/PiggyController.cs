@@ -53,7 +53,7 @@ public class PiggyController : Singleton<PiggyController>
     {
         LoadDataPiggy();
         SetState();
-        // Waits until the player reaches the first tier's unlock level; a nonzero flag is then
+        // Waits until the player reaches the current tier's unlock level; a nonzero flag is then
         // forced to 1, which means "unlock not yet shown" until OnPiggyUnLocked sets it to 0.
         StartCoroutine(Helper.StartAction(() =>
         {
@@ -67,7 +67,7 @@ public class PiggyController : Singleton<PiggyController>
                 }
             }
         },
-            () => { return DataController.instance.UserProfile.dataPlayer.level >= m_dataPiggy[0].levelUnlock; }));
+            () => { return DataController.instance.UserProfile.dataPlayer.level >= m_dataPiggy[DataController.instance.PiggyProfile.CurrentlevelPiggy].levelUnlock; }));
     }
 
     void LoadDataPiggy()

@@ -111,7 +111,7 @@ public class PiggyDetailView : MonoBehaviour
         }
         if (!isActive)
         {
-            levelUnlock_Txt.text = string.Format(Localization.Get(KeyLocalizationConfig.piggy_btn_level_unlock.ToString()), Singleton<PiggyController>.Instance.dataPiggy[0].levelUnlock);
+            levelUnlock_Txt.text = string.Format(Localization.Get(KeyLocalizationConfig.piggy_btn_level_unlock.ToString()), Singleton<PiggyController>.Instance.dataPiggy[DataController.instance.PiggyProfile.CurrentlevelPiggy].levelUnlock);
         }
     }
 

@@ -45,9 +45,7 @@ public class PushNotificationManager : MonoBehaviour {
 				minAddTimeHour = 0;
 			}
 
-			// The hour check uses the time read before the 60-minute shift, so a shifted entry is
-			// judged by its old hour.
-			if (time.Hour >= 7 && time.Hour <= 22) {
+			if (timePushNotifies[i].timePush.Hour >= 7 && timePushNotifies[i].timePush.Hour <= 22) {
 				if (i != 0 && (timePushNotifies [i].timePush - timePushNotifies [i - 1].timePush).TotalHours < minAddTimeHour) {
 					timePushNotifies.RemoveAt (i);
 					// Step back after RemoveAt so the entry that slid into slot i is checked too.

@@ -169,7 +169,7 @@ public class RankingController : AbsMainMenuController {
 		int idBoss = DataController.instance.UserProfile.levelBossData.idSpriteBoss;
 		Sprite avatar = dataController.dataResource.listAvatarBoss [idBoss];
 
-		rankingView.SetBossInfor (avatar, levelBoss.nameBoss, Utils.RoundBigNumber (levelBoss.coinReward), levelBoss.gemReward.ToString ());
+		rankingView.SetBossInfor (avatar, levelBoss.nameBoss, levelBoss.gemReward.ToString (), Utils.RoundBigNumber (levelBoss.coinReward));
 	}
 
 	void SetDataPlayer(){
@@ -286,7 +286,7 @@ public class RankingController : AbsMainMenuController {
         }
 
         string name = rivalData.Name;
-        Sprite avatar = dataController.dataResource.GetAvatarRival(rivalData.IdSprite);
+        Sprite avatar = !rivalData.IsBoss ? dataController.dataResource.GetAvatarRival(rivalData.IdSprite) : dataController.dataResource.listAvatarBoss[rivalData.IdSprite];
         int newScore = rivalData.Score + rivalData.ScoreChange;
         rankingView.SetCusorData(avatar, name);
         int newRankingIndexRival = GetRankingRival(newScore);

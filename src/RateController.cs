@@ -23,6 +23,11 @@ public class RateController : MonoBehaviour {
 	}
 
 	public void Show(){
+		if (IsRated == 1 || IsShowing) {
+			return;
+		}
+		IsShowing = true;
+		OpenRateGame ();
 	}
 
 	public void OpenRateGame(){

@@ -32,7 +32,7 @@ public class RateGameView : AbsExtraScreenController {
 		}
 
 		// Stops the text tween from a previous visit before resetting the text.
-		this.DOKill ();
+		textDialog.DOKill ();
 
 		textDialog.text = Localization.Get (KeyLocalizationConfig.rating_lb_rate_us_des_1.ToString ());
 
@@ -67,7 +67,7 @@ public class RateGameView : AbsExtraScreenController {
 			AudioAssistant.Shot ("UI_setting_profile");
 		} else {
 			// Effect must click choises
-			this.DOKill ();
+			textDialog.DOKill ();
 
 			textDialog.text = string.Empty;
 

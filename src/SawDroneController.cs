@@ -42,9 +42,7 @@ public class SawDroneController : BaseDroneController
     public override void ResetPosition(int index)
     {
         base.ResetPosition(index);
-        // 180 is used as radians here, not degrees. Index 1 gives 180 rad, about 3.4 rad off index
-        // 0 after wrapping, so two drones are not exactly opposite.
-        angle = 180 * index;      
+        angle = Mathf.PI * index;      
     }
 
     public override void OnTriggerEnter2D(Collider2D collision)

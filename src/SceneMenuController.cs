@@ -14,7 +14,6 @@ public class SceneMenuController : BaseScene
     private bool isInit;
 
     private float tempCounter;
-    private float tempDeltaTime;
 
    
     void Start()
@@ -26,11 +25,6 @@ public class SceneMenuController : BaseScene
         sceneEventManager.Init();
         sceneUIControllerIns = Instantiate(sceneUIControllerPrefab);
         sceneUIControllerIns.Init(cameraMain);
-
-
-        // deltaTime is captured once at Start, so the per-second timer counts by that fixed step,
-        // not by real time.
-        tempDeltaTime = Time.deltaTime;
 
         CheckUnlock();
     }
@@ -45,7 +39,7 @@ public class SceneMenuController : BaseScene
 
     private void UpdateEachSecond()
     {
-        tempCounter -= tempDeltaTime;
+        tempCounter -= Time.deltaTime;
         if(tempCounter > 0)
         {
             return;

@@ -447,7 +447,7 @@ public class ScenePlayController : MonoBehaviour
 
     public void UpdateEnemy()
     {
-        for (int i = 0; i < listEnemyController.Count; i++)
+        for (int i = listEnemyController.Count - 1; i >= 0; i--)
         {
             listEnemyController[i].UpdateState();
         }
@@ -460,7 +460,7 @@ public class ScenePlayController : MonoBehaviour
 
     public void UpdateItem()
     {
-        for (int i = 0; i < listItem.Count; i++)
+        for (int i = listItem.Count - 1; i >= 0; i--)
         {
             listItem[i].UpdateFrame();
         }
@@ -530,7 +530,7 @@ public class ScenePlayController : MonoBehaviour
 
     public void UpdateObject()
     {
-        for (int i = 0; i < listObjectController.Count; i++)
+        for (int i = listObjectController.Count - 1; i >= 0; i--)
         {
             listObjectController[i].UpdateFrame();
         }
@@ -538,12 +538,12 @@ public class ScenePlayController : MonoBehaviour
 
     public void UpdateDecorate()
     {
-        for (int i = 0; i < listDecorate.Count; i++)
+        for (int i = listDecorate.Count - 1; i >= 0; i--)
         {
             listDecorate[i].UpdateFrame();
         }
 
-        for (int i = 0; i < listLights.Count; i++)
+        for (int i = listLights.Count - 1; i >= 0; i--)
         {
             listLights[i].UpdateFrame();
         }

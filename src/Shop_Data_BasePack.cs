@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum ConsumType
-{
-    CONSUME,
-    NON_CONSUME
-}
 
 /// <summary>
 /// Shared data for purchasable packs; subclasses change how amount, price and package ownership are

@@ -462,7 +462,7 @@ public class SpawnEnemyController : MonoBehaviour
     {
         for (var i = scenePlayController.listEnemyController.Count - 1; i >= 0; i--)
         {
-            scenePlayController.listEnemyController[i].HP(20000, true);
+            scenePlayController.listEnemyController[i].HP(20000, false);
         }
     }
 

@@ -99,11 +99,11 @@ public class SpawnLight : MonoBehaviour, ISpawnDecorate
     }
 
     /// <summary>
-    /// Only deactivates the lights; they stay in listLights.
+    /// Deactivating a light also takes it out of listLights, so the list is walked from the end.
     /// </summary>
     public void DeleteLight()
     {
-        for (int i = 0; i < this.scenePlayController.listLights.Count; i++)
+        for (int i = this.scenePlayController.listLights.Count - 1; i >= 0; i--)
         {
             this.scenePlayController.listLights[i].gameObject.SetActive(false);
         }

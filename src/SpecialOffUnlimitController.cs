@@ -145,7 +145,7 @@ public class SpecialOffUnlimitController : AbsSpecialOfferController
         // since the popup opened.
         var idPackage  = StringHelper.listPackageIdNonConsumable[gemPacks.specialPackInfor[GetIndexSpecialPackByLevel()].packageStringIndex];
         var diamondNow = dataController.UserProfile.dataPlayer.diamond;
-        var numCoin2   = Convert.ToInt32(gemPacks.specialPackInfor[GetIndexSpecialPackByLevel()].newPrice);
+        var numCoin2   = (int)gemPacks.specialPackInfor[GetIndexSpecialPackByLevel()].newPrice;
         Console.WriteLine("diamind = " + diamondNow + " num = " + numCoin2);
 
         // Equal gems are enough; only a strict shortfall shows the not-enough popup.

@@ -165,6 +165,7 @@ public class SpecialOfferManager : MonoBehaviour
             AbsSpecialOfferController offer = listSpecialOffer[i];
             if (offer.IsAllowShow())
             {
+                CurrentOffer = i;
                 CurrentIndexSale = offer.GetIndexSpecialPackByLevel();
                 lobbyView.SetStateSpecialObject(true);
                 System.TimeSpan timeSpan = offer.GetTimeSpanCountDown();

@@ -229,11 +229,9 @@ public class UISceneMenuController : MonoBehaviour
 
     private void CheckShowDailyLogin()
     {
-        int dayNow = UnbiasedTime.Instance.Now.Day;
-        int dayNearestReplay = PlayerPrefManager.DayNearestOutGame.Day;
-        // Compares only day-of-month, so a day change across a month boundary (for example the
-        // 31st to the 1st gives -30) does not count as a new day.
-        bool isNewDay = (dayNow - dayNearestReplay) > 0;
+        DateTime dayNow = UnbiasedTime.Instance.Now.Date;
+        DateTime dayNearestReplay = PlayerPrefManager.DayNearestOutGame.Date;
+        bool isNewDay = dayNow > dayNearestReplay;
 
         bool canShowDailyGift = DataController.instance.dataInput.dailyGifts.CanShowPopUp();
         // showedDailyLogin is static, so the pop-up appears at most once per app session, even if
@@ -320,9 +318,9 @@ public class UISceneMenuController : MonoBehaviour
         // Only the normal queue is cleared; high-priority entries stay queued.
         listQueueUIIndex.Clear();
 
-        for (int i = 0; i < listExtraUIActivating.Count; i++)
+        foreach (AbsController extraUiController in listExtraUIActivating.ToArray())
         {
-            listExtraUIActivating.Peek().SetActivePanel(false);
+            extraUiController.SetActivePanel(false);
         }
     }
 

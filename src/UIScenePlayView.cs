@@ -63,7 +63,6 @@ public class UIScenePlayView : SerializedMonoBehaviour
 
     private int currentMissionCollection = 0;
     private float tempCounter;
-    private float tempDeltaTime;
     private RivalData rivalDataNext;
     
     private FastString fastStringScore = new FastString(8);
@@ -72,7 +71,6 @@ public class UIScenePlayView : SerializedMonoBehaviour
     {
         timeSesssion = 0;
         listTimeSession = new List<int>();
-        tempDeltaTime = Time.unscaledDeltaTime;
         this.scenePlayController = scenePlayController;
         dataController = DataController.instance;
         pnPlaycontinue.InitFirst(scenePlayController, dataController);
@@ -185,10 +183,9 @@ public class UIScenePlayView : SerializedMonoBehaviour
 
     private void UpdateEachSecond()
     {
-        // This subtracts the unscaled delta captured once in Init, not each frame's delta, so this
-        // countdown ignores Time.timeScale. tempCounter starts at 0, so the first frame already
-        // fires.
-        tempCounter -= tempDeltaTime;
+        // Real time is subtracted, so this countdown ignores Time.timeScale. tempCounter starts at
+        // 0, so the first frame already fires.
+        tempCounter -= Time.unscaledDeltaTime;
         if (tempCounter > 0) return;
         tempCounter = 1.0f;
         listNotify[IdNotifyInGame.JOB_AND_MISSION].UpdateEachSecond();

@@ -26,7 +26,7 @@ public class UI_JobController : JobController , IListenObserver
 
     private void OnSwipeStarted ( Vector3 pos)
     {
-        ParameterShipController parameterShip = scenePlayController.shipController.stateParameterShip;
+        StateParameterVehicle parameterShip = scenePlayController.shipController.stateParameterShip;
         // Once the ship has won or died, swipes no longer change the hint, so it stays as it was
         // left.
         if (parameterShip.isWin ||parameterShip.isDie )
@@ -38,7 +38,7 @@ public class UI_JobController : JobController , IListenObserver
 
     private void OnSwipeEnded(Vector3 pos)
     {
-        ParameterShipController parameterShip = scenePlayController.shipController.stateParameterShip;
+        StateParameterVehicle parameterShip = scenePlayController.shipController.stateParameterShip;
         if (parameterShip.isWin || parameterShip.isDie)
         {
             return;

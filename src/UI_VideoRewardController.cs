@@ -185,7 +185,7 @@ public class UI_VideoRewardController : AbsExtraScreenController
     {
         yield return CoroutineUtil.WaitForRealSeconds(1.5f);
         // Bắt sự kiện Đóng lại
-        EventGlobalManager.Instance.OnCompletedShowVideoReward(adType, ShowResult.Finished);
+        EventGlobalManager.Instance.OnCompletedShowVideoReward?.Invoke(adType, ShowResult.Finished);
     }
 
     public virtual void OnResultSkip()

@@ -911,8 +911,7 @@ public class UserProfileController : MonoBehaviour
         PickupInventory newInventory = new PickupInventory();
         newInventory.quantity = 1;
         newInventory.id = id;
-        // The starting level is read through the drone level getter, using the pickup id.
-        newInventory.level = PlayerPrefManager.GetLevelDrone(id, 1);
+        newInventory.level = PlayerPrefManager.GetLevelPickUp(id, 1);
 
         dataPlayer.listPickUpInventory.Add(newInventory);
         PlayerPrefManager.SetQuantityPickUp(id, 1);

@@ -91,7 +91,6 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
         {
             counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(20, 00, 00), OnCountDownChestDone, null);
         }
-        counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(20, 0, 0), OnCountDownChestDone, null);
         counterNewChest.ResetTimeSpan();
         EventMainMenuManager.instance.OnDailyRewardStateChange();
 

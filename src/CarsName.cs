@@ -1,0 +1,4 @@
+public enum CarsName
+{
+    HAPPY_BIRTHDAY_DONUT = 17
+}

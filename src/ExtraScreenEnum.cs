@@ -1,0 +1,4 @@
+public enum ExtraScreenEnum
+{
+    Rate = (int)IndexExtraUIObject.RATE
+}

@@ -1,0 +1,4 @@
+public static class IdJobData
+{
+    public const int VideoContinue = (int)IdJobBase.USER_CONTINUES;
+}

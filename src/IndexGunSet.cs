@@ -1,0 +1,7 @@
+public enum IndexGunSet
+{
+    RAPID = 0,
+    PIERCING = 1,
+    AOE = 2,
+    HOMING = 3
+}

@@ -1,0 +1,7 @@
+public enum IndexMission
+{
+    ITEM_0,
+    ITEM_1,
+    ITEM_2,
+    ITEM_3
+}

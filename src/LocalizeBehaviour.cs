@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class LocalizeBehaviour : MonoBehaviour
+{
+    public abstract void OnLocalize();
+}

@@ -1,0 +1,6 @@
+public enum RankingState
+{
+    STAY,
+    UP,
+    DOWN
+}

@@ -1,0 +1,7 @@
+public enum RewardVideoType
+{
+    FREE_DIAMOND = 0,
+    Continue,
+    Reward,
+    Daily
+}

@@ -1,0 +1,6 @@
+public enum ShowAnimGun
+{
+    NONE,
+    MAIN_GUN,
+    SIDE_GUN
+}

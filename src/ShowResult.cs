@@ -1,0 +1,6 @@
+public enum ShowResult
+{
+    Finished,
+    Skipped,
+    Failed
+}

@@ -1,0 +1,12 @@
+using System;
+
+public class TimeServer : Singleton<TimeServer>
+{
+    public DateTime CurrentTime
+    {
+        get
+        {
+            return DateTime.Now;
+        }
+    }
+}

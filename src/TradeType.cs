@@ -1,0 +1,6 @@
+public enum TradeType
+{
+    GEM,
+    REAL_MONEY,
+    VIDEO_AD
+}

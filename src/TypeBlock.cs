@@ -1,0 +1,6 @@
+public enum TypeBlock
+{
+    EASY,
+    MEDIUM,
+    HARD
+}

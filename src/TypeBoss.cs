@@ -1,0 +1,5 @@
+public enum TypeBoss
+{
+    DFA,
+    Helios
+}

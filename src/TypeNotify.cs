@@ -1,0 +1,5 @@
+public enum TypeNotify
+{
+    common,
+    energy_full
+}

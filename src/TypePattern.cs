@@ -1,0 +1,8 @@
+public enum TypePattern
+{
+    Pattern1 = 0,
+    Pattern2,
+    Pattern3,
+    Pattern4,
+    Pattern5
+}

@@ -1,0 +1,6 @@
+public enum TypeRocketDFA
+{
+    Red,
+    Green,
+    Yellow
+}

@@ -1,0 +1,5 @@
+public enum TypeWaveBullet
+{
+    NORMAL,
+    HOMING
+}

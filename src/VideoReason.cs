@@ -1,0 +1,7 @@
+public enum VideoReason
+{
+    FreeDiamond,
+    Continue,
+    Reward,
+    Daily
+}
