@@ -21,10 +21,14 @@ namespace DG.Tweening
             live.Add(tween);
             Engine.OnFrameTick -= Tick;
             Engine.OnFrameTick += Tick;
+            Engine.OnReset -= Clear;
+            Engine.OnReset += Clear;
             return tween;
         }
 
         internal static void Remove(Tween tween) => live.Remove(tween);
+
+        static void Clear() => live.Clear();
 
         static void Tick()
         {

@@ -37,6 +37,14 @@ namespace Spine.Unity
             playing.Add(this);
             Engine.OnFrameTick -= Tick;
             Engine.OnFrameTick += Tick;
+            Engine.OnReset -= Clear;
+            Engine.OnReset += Clear;
+        }
+
+        static void Clear()
+        {
+            playing.Clear();
+            registered.Clear();
         }
 
         static void Tick()

@@ -26,6 +26,7 @@ namespace UnityEngine
         }
 
         public static event Action OnFrameTick;
+        public static event Action OnReset;
         public static Action<int> QuitHandler = code => Environment.Exit(code);
         public static bool ThrowExceptions { get; set; }
 
@@ -258,6 +259,8 @@ namespace UnityEngine
             SceneManager.Reset();
             Physics2D.Reset();
             AssetLoader.Reset();
+            OnReset?.Invoke();
+            OnFrameTick = null;
         }
 
         // ---- destroy ----
