@@ -26,7 +26,9 @@ public static class Program
 
     public static void Start()
     {
+        // The scene is built at the end of the first frame; its Start methods run in the second.
         SceneManager.LoadScene("00 MainMenu");
+        Engine.Frame(FrameStep);
         Engine.Frame(FrameStep);
     }
 
@@ -69,6 +71,10 @@ public static class Program
                 break;
             case "drag":
                 Input.HostDrag(ScreenPoint(parts));
+                Engine.Frame(FrameStep);
+                break;
+            case "back":
+                Input.HostKeyDown(KeyCode.Escape);
                 Engine.Frame(FrameStep);
                 break;
             case "release":

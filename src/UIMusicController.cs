@@ -25,6 +25,12 @@ public class UIMusicController : MonoBehaviour
 
     bool isPause;
     MusicController musicController;
+
+    private void Start()
+    {
+        Init();
+    }
+
     public void Init()
     {
         btnNext.onClick.AddListener(GoNext);

@@ -247,7 +247,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject r in roots.ToArray()) DestroyNow(r);
+            for (int round = 0; round < 10 && roots.Count > 0; round++)
+                foreach (GameObject r in roots.ToArray()) DestroyNow(r);
             roots.Clear();
             pendingStart.Clear();
             coroutines.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: one finger (mouse button 0 and touch 0) set by the host's touch/drag/release commands.
+// Stand-in for UnityEngine.Input: one finger (mouse button 0 and touch 0) and the Back key, set by the host's touch/drag/release/back commands.
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -18,6 +18,7 @@ namespace UnityEngine
     public static class Input
     {
         static bool pendingDown, pendingUp, held, downThisFrame, upThisFrame;
+        static KeyCode pendingKey, keyThisFrame;
         static Vector3 hostPos, framePos, lastPos;
         static TouchPhase phase;
 
@@ -27,7 +28,8 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && upThisFrame;
         public static bool GetMouseButton(int button) => button == 0 && held && !upThisFrame;
 
-        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && key == keyThisFrame;
+        public static bool GetKey(KeyCode key) => GetKeyDown(key);
 
         public static int touchCount => held ? 1 : 0;
 
@@ -58,9 +60,13 @@ namespace UnityEngine
 
         public static void HostRelease() => pendingUp = true;
 
+        public static void HostKeyDown(KeyCode key) => pendingKey = key;
+
         internal static void BeginFrame()
         {
             lastPos = framePos;
+            keyThisFrame = pendingKey;
+            pendingKey = KeyCode.None;
             if (pendingDown)
             {
                 pendingDown = false;
@@ -87,6 +93,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             downThisFrame = false;
+            keyThisFrame = KeyCode.None;
             if (upThisFrame) held = false;
             upThisFrame = false;
         }
@@ -94,6 +101,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             hostPos = framePos = lastPos = Vector3.zero;
+            pendingKey = keyThisFrame = KeyCode.None;
         }
     }
 }
