@@ -81,6 +81,11 @@ public static class Program
                 Input.HostRelease();
                 Engine.Frame(FrameStep);
                 break;
+            case "pause":
+            case "resume":
+                Engine.Pause(parts[0] == "pause");
+                Engine.Frame(FrameStep);
+                break;
             case "show":
                 Show();
                 break;
