@@ -147,7 +147,7 @@ public static class Program
         Button button = Engine.AllLive()
             .Where(g => g.activeInHierarchy && g.name == name)
             .Select(g => g.GetComponent<Button>())
-            .FirstOrDefault(b => b != null && b.enabled && b.IsInteractable());
+            .FirstOrDefault(b => b != null && b.enabled && b.IsInteractable() && b.GetComponent<Image>()?.raycastTarget != false);
         if (button == null)
         {
             Console.WriteLine("No active button " + name);

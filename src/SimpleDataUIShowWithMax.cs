@@ -22,7 +22,7 @@ public class SimpleDataUIShowWithMax : SimpleDataUIShow
         if (this.typeShow != typeShow && typeMax != typeShow) return;
 
         //Unlimited fuel
-        if (typeShow == USER_DATA_SIMPLE.FUEL && dataController.UserProfile.dataPlayer.isUnlimitedEnergy)
+        if (this.typeShow == USER_DATA_SIMPLE.FUEL && dataController.UserProfile.dataPlayer.isUnlimitedEnergy)
         {
             if (txtShowValue != null)
             {
