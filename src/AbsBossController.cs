@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base boss: takes its data from the boss lists, enters through StateBossController, changes
-/// pattern as its health falls and wins the run when it dies.
+/// pattern as its health falls and wins the run when it dies. Its drones fire a burst on each shot
+/// of the attack state, sized by the current pattern of dataBossMove.
 /// </summary>
 public class AbsBossController : AbsEnemyController
 {
@@ -20,6 +21,9 @@ public class AbsBossController : AbsEnemyController
     [Header("Rocket launchers by gun position index")]
     [SerializeField]
     protected List<RocketDFAFake> listRocketFake = new List<RocketDFAFake>();
+    [Header("Drones on the boss that fire with it")]
+    [SerializeField]
+    protected List<DroneBoss> listDroneBoss = new List<DroneBoss>();
 
     [HideInInspector]
     public DataBossState dataBossMove;
@@ -68,6 +72,37 @@ public class AbsBossController : AbsEnemyController
         {
             aniController.Init();
         }
+
+        for (int i = 0; i < listDroneBoss.Count; i++)
+        {
+            listDroneBoss[i].Init(sceneController, listDroneBoss[i].transform.position, GetDataDroneBoss());
+        }
+    }
+
+    public override void Shoot()
+    {
+        for (int i = 0; i < listDroneBoss.Count; i++)
+        {
+            listDroneBoss[i].Shoot();
+        }
+    }
+
+    /// <summary>
+    /// A burst of the pattern's bullets spread over half of its fire interval.
+    /// </summary>
+    protected DataDroneBoss GetDataDroneBoss()
+    {
+        DataDroneBoss dataDroneBoss = new DataDroneBoss();
+        if (dataBossMove == null || dataBossMove.listPattern == null || !dataBossMove.listPattern.ContainsKey(typePattern))
+        {
+            return dataDroneBoss;
+        }
+
+        InfoPattern infoPattern = dataBossMove.listPattern[typePattern];
+        dataDroneBoss.numberBullet = infoPattern.numberBulletInOneWay;
+        dataDroneBoss.damage = infoPattern.damage;
+        dataDroneBoss.firerate = infoPattern.fireRate / Mathf.Max(1, 2 * infoPattern.numberBulletInOneWay);
+        return dataDroneBoss;
     }
 
     public override void HP(float damage, bool canSpawnItem = true)
@@ -115,6 +150,10 @@ public class AbsBossController : AbsEnemyController
     public virtual void ChangePattern()
     {
         ((StateBossController)stateController).SetIndexPattern(typePattern);
+        for (int i = 0; i < listDroneBoss.Count; i++)
+        {
+            listDroneBoss[i].SetUpWayShoot(GetDataDroneBoss());
+        }
     }
 
     /// <summary>

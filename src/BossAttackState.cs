@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Lets a data-driven boss run its attack states; a boss with its own weapon fires it at the fire
-/// rate of the current pattern in dataBossMove.
+/// Lets a data-driven boss run its attack states; a boss with patterns in dataBossMove shoots (its
+/// drones, then its own weapon if it has one) at the fire rate of the current pattern.
 /// </summary>
 public class BossAttackState : AbsEnemyState
 {
@@ -39,7 +39,7 @@ public class BossAttackState : AbsEnemyState
     public override void UpdateState()
     {
         boss.HanderGunDirection();
-        if (boss.weaponController == null || boss.dataBossMove == null || boss.dataBossMove.listPattern == null)
+        if (boss.dataBossMove == null || boss.dataBossMove.listPattern == null)
         {
             return;
         }
@@ -55,7 +55,10 @@ public class BossAttackState : AbsEnemyState
         {
             timer = 0;
             boss.Shoot();
-            boss.weaponController.Shoot();
+            if (boss.weaponController != null)
+            {
+                boss.weaponController.Shoot();
+            }
         }
     }
 }

@@ -32,6 +32,8 @@ public class CloudManager : AbsBonus {
 		if (isListenEndBonus) return;
 		isListenEndBonus = true;
 		scenePlayController.evenGamePlayManager.OnEndBonusLevel += (idBonus) => {
+			// A cloud layer already put away by an earlier bonus end has nothing to zoom out.
+			if (!gameObject.activeInHierarchy) return;
 			ZoomOut(0, zStart, DataController.instance.dataFever.timeChangeState);
 			// Deactivates once the zoom-out duration has passed, which also stops the coroutines
 			// on this object.

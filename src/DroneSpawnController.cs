@@ -28,6 +28,10 @@ public class DroneSpawnController : MonoBehaviour
 	private void SpawnDrone(DronePositionState posStart)
 	{
 		int num = (int)spawnDroneAlgorithm.SpawnDrone();
+		if (num == (int)IdDrone.NONE)
+		{
+			return;
+		}
 		// If the algorithm picks id 55 while a DRONE_FREEZE drone is in play, id 50 is spawned
 		// instead.
 		if (num == 55 && HaveDrone(IdDrone.DRONE_FREEZE))

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Chooses the bonus level of each fever pick-up: FEVER1 and FEVER2 take turns, starting with
-/// FEVER1; a ship without the FEVER2 dragon always gets FEVER1.
+/// FEVER1, once the player's level has unlocked the FEVER2 pick-up; before that, or on a ship
+/// without the FEVER2 dragon, it is always FEVER1.
 /// </summary>
 public class FeverSpawnController : MonoBehaviour
 {
@@ -17,7 +18,8 @@ public class FeverSpawnController : MonoBehaviour
 
     public IdBonusLevel RequestSpawn()
     {
-        if (scenePlayController.shipController.dragonFever2Controller == null)
+        if (scenePlayController.shipController.dragonFever2Controller == null
+            || !DataController.instance.UserProfile.IsThisPickUpUnlocked(PickUpCollection.PIRATE))
         {
             return IdBonusLevel.FEVER1;
         }

@@ -281,7 +281,8 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
     #region Create
 
     /// <summary>
-    /// Trap ids take the prefab of the current zone; other enemies are listed by id.
+    /// Trap ids take the prefab of the current zone; boss ids are listed from MINI_BOSS_1 on in
+    /// the boss list; other enemies are listed by id.
     /// </summary>
     private AbsEnemyController CreateEnemy(int id)
     {
@@ -290,6 +291,10 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
         if (dataResource.trapMapWithZone != null && dataResource.trapMapWithZone.ContainsKey(idEnemy))
         {
             prefab = GetPrefab(dataResource.trapMapWithZone[idEnemy].m_objects, (int)GetZone());
+        }
+        else if (id >= (int)IdBoss.MINI_BOSS_1)
+        {
+            prefab = GetPrefab(dataResource.listObjEnemyBoss, id - (int)IdBoss.MINI_BOSS_1);
         }
         else
         {
