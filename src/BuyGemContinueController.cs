@@ -49,6 +49,15 @@ public class BuyGemContinueController : AbsExtraScreenController {
     }
 
     public void OnBuyPack() {
+        Billing.Store.RequestPurchase(StringHelper.listPackageIdConsumable[choosePack.packageStringIndex], OnStorePaid);
+    }
+
+    /// <summary>
+    /// Closes through BackObj, whose hide delegate charges the continue price and resumes the run.
+    /// </summary>
+    private void OnStorePaid(string id) {
+        dataController.UserProfile.UpdateReward(choosePack.idGoodRewardType, choosePack.GetAmount());
+        GetComponent<BackObj>().DoOff();
     }
 
     /// <summary>

@@ -57,8 +57,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
 
     public void InitFirst(ScenePlayController scenePlayController, DataController dataController)
     {
-		// Registers the button listeners and the video event once; Init runs each time the panel
-		// is shown.
+		// Registers the button listeners once; Init runs each time the panel is shown.
 		Debug.Log("PanelPlayContinue InitFirst");
         this.scenePlayController = scenePlayController;
         this.dataController = dataController;
@@ -69,9 +68,20 @@ public class UI_PanelPlayContinue : MonoBehaviour
         btn_Free.onClick.AddListener(OnPlayContinue);
 
         playedAds = false;
+    }
 
-        // Video results come in through this global event; it is removed in OnDestroy.
+    /// <summary>
+    /// Video results come in through this global event while the panel is shown. A panel that never
+    /// opened is never awoken, so OnDestroy could not remove a listener added in InitFirst.
+    /// </summary>
+    private void OnEnable()
+    {
         EventManager.Instance.AddEvent(EventType.WatchVideoFinished, OnWatchVideoFinished);
+    }
+
+    private void OnDisable()
+    {
+        EventManager.Instance.RemoveEvent(EventType.WatchVideoFinished, OnWatchVideoFinished);
     }
 
     public void Init()
@@ -332,6 +342,5 @@ public class UI_PanelPlayContinue : MonoBehaviour
     protected void OnDestroy()
     {
 		Debug.Log("PanelPlayContinue OnDestroy");
-        EventManager.Instance.RemoveEvent(EventType.WatchVideoFinished, OnWatchVideoFinished);
     }
 }
