@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,8 +15,7 @@ public sealed class GameSession : IDisposable
 
     public GameSession()
     {
-        Engine.Reset();
-        PlayerPrefs.FilePath = prefsFile;
+        NewProcess();
     }
 
     public string Start()
@@ -25,9 +25,20 @@ public sealed class GameSession : IDisposable
 
     public string Restart()
     {
+        NewProcess();
+        return Start();
+    }
+
+    // A start of the program begins with the game's statics as a new process has them.
+    private void NewProcess()
+    {
         Engine.Reset();
         PlayerPrefs.FilePath = prefsFile;
-        return Start();
+        PlayerPrefManager.UpdateData = null;
+        foreach (Type type in new[] { typeof(EventManager), typeof(EventDispatcher), typeof(EventGlobalManager), typeof(RivalSpawner) })
+        {
+            type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
     }
 
     public string Run(params string[] lines)
