@@ -293,11 +293,17 @@ namespace UnityEngine
                 Transform t = go.transform;
                 if (t.parentTransform != null) t.parentTransform.children.Remove(t);
                 else RemoveRoot(go);
-                List<GameObject> tree = Tree(go);
                 t.parentTransform = null;
-                foreach (GameObject g in tree)
-                    foreach (Component c in g.components.ToArray())
-                        if (c is Behaviour b && b.enabledState) { b.enabledState = false; Send(b, "OnDisable"); }
+                var disabled = new HashSet<GameObject>();
+                List<GameObject> tree;
+                while ((tree = Tree(go).FindAll(g => !disabled.Contains(g))).Count > 0)
+                    foreach (GameObject g in tree)
+                    {
+                        disabled.Add(g);
+                        foreach (Component c in g.components.ToArray())
+                            if (c is Behaviour b && b.enabledState) { b.enabledState = false; Send(b, "OnDisable"); }
+                    }
+                tree = Tree(go);
                 foreach (GameObject g in tree)
                     foreach (Component c in g.components.ToArray())
                         DestroyComponent(c, false);
