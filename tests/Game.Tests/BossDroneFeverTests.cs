@@ -14,7 +14,7 @@ public class BossDroneFeverTests
     private static ScenePlayController Play => ScenePlayController.instance;
     private static AbsVehicleController Ship => Play.shipController;
 
-    private static string DragTo(float x)
+    internal static string DragTo(float x)
     {
         Camera cam = Play.cameraFollow;
         float sensitivity = DataController.instance.UserProfile.dataPlayer.sensitivity;

@@ -17,14 +17,7 @@ public class MenuRulesTests
     private static void NewProcess() =>
         typeof(UISceneMenuController).GetField("showedDailyLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
-    private static GameSession StartPlayer()
-    {
-        GameSession game = new GameSession();
-        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
-        game.Start();
-        game.Run("back");
-        return game;
-    }
+    private static GameSession StartPlayer() => RewardsTests.StartPlayer();
 
     [Fact]
     public void SessionTimeAndTheSavedLevelOfAPickUpUnlockedAtLevel15AreWhatARestartLoads()

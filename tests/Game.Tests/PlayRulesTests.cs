@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -14,13 +13,7 @@ public class PlayRulesTests
     private static ScenePlayController Play => ScenePlayController.instance;
     private static AbsVehicleController Ship => Play.shipController;
 
-    private static string DragTo(float x)
-    {
-        Camera cam = Play.cameraFollow;
-        float sensitivity = DataController.instance.UserProfile.dataPlayer.sensitivity;
-        float screenX = Screen.width * (0.5f + x / sensitivity / (2 * cam.orthographicSize * cam.aspect));
-        return "drag " + screenX.ToString(CultureInfo.InvariantCulture) + " 1500";
-    }
+    private static string DragTo(float x) => BossDroneFeverTests.DragTo(x);
 
     private static GameSession StartRun(Action save)
     {

@@ -17,7 +17,7 @@ public class RewardsTests
         typeof(UISceneMenuController).GetField("showedDailyLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
     // A player past the first-run tutorial (it takes over the lobby buttons); the daily login popup is closed.
-    private static GameSession StartPlayer()
+    internal static GameSession StartPlayer()
     {
         GameSession game = new GameSession();
         PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
