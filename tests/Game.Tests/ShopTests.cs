@@ -273,4 +273,36 @@ public class ShopTests
         game.Restart();
         Assert.False(GameObject.Find("elementPopUpNewDrone").GetComponent<UILobbyElement>().isActive);
     }
+
+    [Fact]
+    public void PiggyUpgradeNewCarAndThreeDroneOffersAskTheStoreAndOnlyAPaidAnswerGrantsThem()
+    {
+        using GameSession game = StartInLobby();
+        Profile.UpdateLevel(4);
+        game.Run("frames 2", "click btnPiggy", "click btnUpgradePiggy");
+        Assert.Contains("Store: purchase of piggyupgrade01 not paid", game.Run("click btnBuyOffer"));
+        Assert.Equal(0, DataController.instance.PiggyProfile.CurrentlevelPiggy);
+        Billing.Store.AnswerPaidForTest("piggyupgrade01");
+        Assert.DoesNotContain("PiggyUpgradePanel", game.Run("click btnBuyOffer", "show"));
+        Assert.Equal(1, DataController.instance.PiggyProfile.CurrentlevelPiggy);
+
+        game.Run("call LobbyScreenUIController.ActivePopUpBuyCar", "click btnOpenPopUpNewCar");
+        Assert.Contains("Store: purchase of car8_bonus not paid", game.Run("click btnBuyOffer"));
+        Assert.Null(Profile.GetDataVehicle(17));
+        Billing.Store.AnswerPaidForTest("car8_bonus");
+        game.Run("click btnBuyOffer");
+        Assert.True(Profile.IsThisCarUnlock(17));
+
+        UILobbyElement threeDrones = GameObject.Find("elementPopUpNew3Drone").GetComponent<UILobbyElement>();
+        game.Run("call UISceneMenuController.CheckShowPopUp3Drone");
+        Assert.True(threeDrones.isActive);
+        Assert.Contains("Store: purchase of crewpack1 not paid", game.Run("click btnBuyOffer"));
+        Assert.False(Profile.IsThisDroneUnlocked(50));
+        Billing.Store.AnswerPaidForTest("crewpack1");
+        game.Run("click btnBuyOffer");
+        Assert.True(Profile.IsThisDroneUnlocked(50));
+        Assert.True(Profile.dataPlayer.isBought3DronePack);
+        Assert.False(threeDrones.isActive);
+        Assert.Contains("No active button btnBuyOffer", game.Run("click btnBuyOffer"));
+    }
 }
