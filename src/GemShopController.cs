@@ -84,6 +84,7 @@ public class GemShopController : AbsMainMenuController
 
     private void InitConstantFreezePack()
     {
+        shopView.InitConstantFreezePack(this);
     }
 
     private void InitConstantMiniPack()

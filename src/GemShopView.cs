@@ -54,6 +54,13 @@ public class GemShopView : MonoBehaviour
             listMiniPackElement.Add(packElement);
         }
 
+        for (int i = 0; i < numberSpecialPack; i++)
+        {
+            ShopElementSpecialPack packElement = Instantiate(shopSpeacialPackElement);
+            packElement.transform.SetParent(transParentSpecialPack, false);
+            listSpecialPackElement.Add(packElement);
+        }
+
         for (int i = 0; i < numberMiddlePack; i++)
         {
             ShopElementMiddlePack packElement = Instantiate(shopMiddlePackElement);
@@ -80,6 +87,8 @@ public class GemShopView : MonoBehaviour
         string tittleName, string Description,
         KeyLocalizationConfig keyTitleName, KeyLocalizationConfig keyDes, bool isOneTimeOffer)
     {
+        listSpecialPackElement[index].InitConstant(index, controller, backGround, sprReward, tittleName, Description,
+            keyTitleName, keyDes, isOneTimeOffer);
     }
 
     public void InitConstantMiddlePack(int index, GemShopController controller, Sprite avatar)
@@ -89,15 +98,18 @@ public class GemShopView : MonoBehaviour
 
     public void InitConstantFreezePack(GemShopController controller)
     {
-
+        freezePackController = Instantiate(prefabFreezePackController, transParentSpecialPack);
+        freezePackController.InitConstant(controller);
     }
 
     public void SetActiveSalePack(int index, string percentSale)
     {
+        listSpecialPackElement[index].SetActiveStateSale(percentSale);
     }
 
     public void SetDeactiveSalePack(int index)
     {
+        listSpecialPackElement[index].SetDeactiveStateSale();
     }
 
     public void SetAmountReceivedMini(int index, int amount)
@@ -114,6 +126,8 @@ public class GemShopView : MonoBehaviour
 
     public void SetAmountReceivedSpecial(int index, int amount, bool isHaveBonus, int amountCoinBonus)
     {
+        listSpecialPackElement[index].SetAmountReceive(Utils.RoundBigNumber(amount), isHaveBonus,
+            Utils.RoundBigNumber(amountCoinBonus));
     }
 
     public void SetStateBigAvailable(int index, bool isAllow)
@@ -133,6 +147,7 @@ public class GemShopView : MonoBehaviour
 
     public void SetStateSpecialAvailable(int index, bool isAllow)
     {
+        listSpecialPackElement[index].SetStateActive(isAllow);
     }
 
     /// <summary>
@@ -174,12 +189,12 @@ public class GemShopView : MonoBehaviour
 
     public void InitStateFreezePack()
     {
-
+        freezePackController.InitState();
     }
 
     public void InitPriceFreezePack(string price)
     {
-
+        freezePackController.InitPrice(price);
     }
 
     public void InitPriceBig(int index, string price)
@@ -199,5 +214,6 @@ public class GemShopView : MonoBehaviour
 
     public void InitPriceSpecial(int index, string price)
     {
+        listSpecialPackElement[index].InitPrice(price);
     }
 }

@@ -305,4 +305,25 @@ public class ShopTests
         Assert.False(threeDrones.isActive);
         Assert.Contains("No active button btnBuyOffer", game.Run("click btnBuyOffer"));
     }
+
+    [Fact]
+    public void GemShopListsTheSpecialPacksWithTheOfferSaleAndTheFreezePackAndAsksTheStoreForThem()
+    {
+        using GameSession game = StartInLobby();
+        Profile.UpdateFuel(-Profile.dataPlayer.fuel);
+        game.Restart();
+        string screen = game.Run("click TabShop", "frames 2", "show");
+        Assert.Contains("GEM_SHOP/transParentSpecialPack/ShopElementSpecialPack(Clone)/txtTittlePack: Unlimited Fuel", screen);
+        Assert.Contains("ShopElementSpecialPack(Clone)/objSale/txtSale: -50%", screen);
+        Assert.Matches("ShopElementSpecialPack\\(Clone\\)/objTimeCount/txtCoolDown: 00:59:[0-5][0-9]", screen);
+        Assert.Contains("ShopElementSpecialPack(Clone)/txtTittlePack: Crew Collector", screen);
+        Assert.Contains("ShopElementSpecialPack(Clone)/txtPriceTMP: Loading...", screen);
+        Assert.Contains("transParentSpecialPack/FreezerPackController(Clone)/txtTittlePack: Time Voyager", screen);
+        Assert.Contains("FreezerPackController(Clone)/txtPriceTMP: Loading...", screen);
+
+        Assert.Contains("Store: purchase of unlimited_fuel02 not paid", game.Run("call GemShopController.OnClickBuySpecial 0"));
+        Assert.Contains("Store: purchase of crewpack1 not paid", game.Run("call GemShopController.OnClickBuySpecial 1"));
+        Assert.False(Profile.dataPlayer.isUnlimitedEnergy);
+        Assert.Empty(Profile.dataPlayer.listDroneInventory);
+    }
 }
