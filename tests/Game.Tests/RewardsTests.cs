@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -270,5 +271,29 @@ public class RewardsTests
         {
             Assert.Contains(sent, n => n.Title == "Fuel tank full!");
         }
+    }
+
+    [Fact]
+    public void LevelUpPanelPaysTheRewardOfEachLevelOwedOnceWhenTaken()
+    {
+        using GameSession game = StartPlayer();
+        List<UserExp> levels = DataController.instance.dataInput.listUserExp;
+        ResultCollection.Instance.isHasResult = true;
+        ResultCollection.Instance.exp = levels[0].expRequire + levels[1].expRequire;
+        SceneManager.LoadScene("00 MainMenu");
+        string screen = game.Run("frames 2", "wait 4", "back", "wait 1", "show");
+        Assert.Contains("TopBar/Level: 3", screen);
+        Assert.Contains("LevelUpPanel(Clone)/transParentReward/RewardElement(Clone)/txtValue: 350", screen);
+        Assert.Contains("LevelUpPanel(Clone)/transParentReward/RewardElement(Clone)/txtValue: 300", screen);
+
+        long coin = Profile.dataPlayer.coin + 650;
+        Assert.Contains("TopBar/Coin: " + coin, game.Run("click btnOk", "frames 1", "show"));
+        Assert.Contains("\"USER_DATA_LONG_COIN\": \"" + coin + "\"", game.Run("prefs"));
+
+        screen = game.Run("call EventMainMenuManager.OnClickOpenExtraPanel 8 false", "frames 1", "show");
+        Assert.Contains("LevelUpPanel(Clone)/txtTitle: LEVEL UP!", screen);
+        Assert.DoesNotContain("RewardElement(Clone)", screen);
+        game.Run("click btnOk", "frames 1");
+        Assert.Equal(coin, Profile.dataPlayer.coin);
     }
 }
