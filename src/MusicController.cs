@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the songs of the game data one after another in a loop; a boss fight swaps in the boss
-/// track until it ends. OnSongChange reports the index of the song that starts.
+/// track until it ends. OnSongChange reports the index of the song that starts, and of the current
+/// song to a listener as it subscribes.
 /// </summary>
 public class MusicController : MonoBehaviour
 {
@@ -13,7 +14,23 @@ public class MusicController : MonoBehaviour
     [SerializeField]
     private AudioClip bossFightClip;
 
-    public Action<int> OnSongChange;
+    private Action<int> onSongChange;
+
+    public event Action<int> OnSongChange
+    {
+        add
+        {
+            onSongChange += value;
+            if (listSongDatas != null && listSongDatas.Count > 0)
+            {
+                value(indexSong);
+            }
+        }
+        remove
+        {
+            onSongChange -= value;
+        }
+    }
 
     private List<SongData> listSongDatas;
     private int indexSong;
@@ -93,9 +110,9 @@ public class MusicController : MonoBehaviour
             PlaySong();
         }
 
-        if (OnSongChange != null)
+        if (onSongChange != null)
         {
-            OnSongChange(indexSong);
+            onSongChange(indexSong);
         }
     }
 

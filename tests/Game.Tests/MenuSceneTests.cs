@@ -161,6 +161,7 @@ public class MenuSceneTests
         game.Start();
         AudioSource music = DataController.instance.musicController.GetComponentInChildren<AudioSource>();
 
+        Assert.Contains("Music/txtSongInfor: <size=30><color=white>Highway Run</color>", game.Run("show"));
         Assert.Contains("Music/txtSongInfor: <size=30><color=white>Nitro Nights</color>", game.Run("click btnMusicNext", "show"));
         Assert.Contains("Music/txtSongInfor: <size=30><color=white>Highway Run</color>", game.Run("click btnMusicPrev", "show"));
         Assert.Contains("Music/txtSongInfor: <size=30><color=white>Boss Lane</color>", game.Run("click btnMusicPrev", "show"));
@@ -184,5 +185,27 @@ public class MenuSceneTests
         game.Run("click BtnYes");
         Assert.Null(Object.FindObjectOfType<PopUpManager>());
         Assert.False(GameObject.Find("TabShop").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void SettingsPanelSavesTheSensitivityWithinItsBoundAndSwitchesTheSound()
+    {
+        using GameSession game = new GameSession();
+        game.Start();
+        game.Run("back", "click btnSetting");
+        SettingController setting = Object.FindObjectOfType<SettingController>();
+        Slider sensitivity = setting.GetComponentInChildren<Slider>();
+        Assert.Equal(1.5f, sensitivity.value);
+
+        sensitivity.value = 0.5f;
+        sensitivity.value = 3f;
+        Assert.Equal(DataConfig.MAX_SENSITIVITY, PlayerPrefManager.GetDataUserSimpleFloat(USER_DATA_SIMPLE.SENSITIVITY, 0f));
+        setting.GetComponentInChildren<Toggle>().isOn = false;
+        Assert.True(AudioAssistant.instance.quiet_mode);
+        game.Run("click closeBtn");
+        Assert.Null(Object.FindObjectOfType<SettingController>());
+
+        game.Restart();
+        Assert.Equal(DataConfig.MAX_SENSITIVITY, Profile.dataPlayer.sensitivity);
     }
 }
