@@ -80,13 +80,13 @@ public class MenuSceneTests
         using GameSession game = new GameSession();
         game.Start();
 
-        game.Run("click btnAvatar");
+        game.Run("call LobbyScreenUIController.GoToAvatarChooser");
         Assert.Null(Object.FindObjectOfType<AvatarChooseController>());
         game.Run("click closeBtn");
         Assert.Null(Object.FindObjectOfType<DailyLoginController>());
         Assert.NotNull(Object.FindObjectOfType<AvatarChooseController>());
 
-        game.Run("click btnPiggy", "click GoToShop", "frames 2");
+        game.Run("call LobbyScreenUIController.OnClickPiggyBank", "click GoToShop", "frames 2");
         Assert.Null(Object.FindObjectOfType<AvatarChooseController>());
         Assert.Null(Object.FindObjectOfType<PiggyDetailController>());
         Assert.False(GameObject.Find("TabShop").GetComponent<Button>().interactable);
@@ -207,5 +207,19 @@ public class MenuSceneTests
 
         game.Restart();
         Assert.Equal(DataConfig.MAX_SENSITIVITY, Profile.dataPlayer.sensitivity);
+    }
+
+    [Fact]
+    public void PopupsAndTheTutorialLockTheMenuButtonsUnderThem()
+    {
+        using GameSession game = new GameSession();
+        game.Start();
+        Assert.Contains("No active button TabShop", game.Run("click TabShop"));
+        Assert.Contains("No active button btnOpenDroneChest", game.Run("click btnOpenDroneChest"));
+        Assert.Contains("No active button TabShop", game.Run("back", "click TabShop"));
+
+        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
+        game.Restart();
+        Assert.DoesNotContain("No active button", game.Run("click TabShop", "click btnOpenDroneChest"));
     }
 }

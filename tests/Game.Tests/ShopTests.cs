@@ -49,7 +49,7 @@ public class ShopTests
         GarageView view = garage.GetComponent<GarageView>();
 
         Press(game, ButtonIn(garage, "btnGoNext"));
-        Assert.Contains("GarageController(Clone)/txtUnlockPrice: Unlocks at level 3", game.Run("show"));
+        Assert.Contains("GarageController(Clone)/lockedPanel/txtUnlockPrice: Unlocks at level 3", game.Run("show"));
         Assert.False(ButtonIn(garage, "btnUnlock").interactable);
         garage.OnClickBuyButton();
         Assert.Null(Profile.GetDataVehicle(11));
@@ -68,8 +68,8 @@ public class ShopTests
         Assert.Equal(0, Profile.dataPlayer.coin);
         Assert.Equal(200, Profile.dataPlayer.diamond);
         string screen = game.Run("show");
-        Assert.Contains("GarageController(Clone)/SideGun/txtPrice: 250金币", screen);
-        Assert.Contains("GarageController(Clone)/SideGun/txtStatus: Side Gun 1/15", screen);
+        Assert.Contains("GarageController(Clone)/upgradePanel/SideGun/txtPrice: 250金币", screen);
+        Assert.Contains("GarageController(Clone)/upgradePanel/SideGun/txtStatus: Side Gun 1/15", screen);
 
         Press(game, view.listElement[2].btnUpgrade);
         Assert.Contains("popUpManager/txtMessage: Trade 3 gems for the 250 coins you are missing?", game.Run("show"));
@@ -81,7 +81,7 @@ public class ShopTests
         Press(game, view.listElement[3].btnUpgrade);
         Assert.Equal(0, Profile.dataPlayer.coin);
 
-        Transform gunSets = garage.transform.Find("transfParentGunSet");
+        Transform gunSets = garage.transform.Find("upgradePanel/transfParentGunSet");
         Press(game, ButtonIn(gunSets.GetChild(1), "btnChoose"));
         Assert.Contains("GarageController(Clone)/showGunDemo/txtTitle: Piercing", game.Run("show"));
         AbsVehicleDemoController demoShip = Object.FindObjectOfType<AbsVehicleDemoController>();
@@ -97,7 +97,7 @@ public class ShopTests
         Press(game, ButtonIn(gunSets.GetChild(1), "btnChoose"));
         Assert.False(demoShip.gameObject.activeSelf);
 
-        Press(game, ButtonIn(garage.transform.Find("transfParentSkinSet").GetChild(1), "btnUpgrade"));
+        Press(game, ButtonIn(garage.transform.Find("upgradePanel/transfParentSkinSet").GetChild(1), "btnUpgrade"));
         Assert.Equal(0, Profile.dataPlayer.diamond);
 
         game.Restart();
@@ -212,7 +212,7 @@ public class ShopTests
 
         string screen = game.Run("show");
         Assert.Matches("SpecialOffUnlimitController\\(Clone\\)/txtTimeRemain: 00:59:[0-5][0-9]", screen);
-        Assert.Matches("LOBBY/txtSpecialCountDown: 00:59:[0-5][0-9]", screen);
+        Assert.Matches("elementPopUpSpecialEnergy/txtSpecialCountDown: 00:59:[0-5][0-9]", screen);
         Assert.Contains("SpecialOffUnlimitController(Clone)/txtNewPrice: 300钻石", screen);
 
         SpecialOffUnlimitController offer = Object.FindObjectOfType<SpecialOffUnlimitController>();
