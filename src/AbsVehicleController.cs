@@ -126,6 +126,7 @@ public class AbsVehicleController : MonoBehaviour, IHealth
         publicInfo.Init(this);
         anim.Init(scenePlayController, id);
         itemVehicleController.Init(this);
+        itemVehicleController.InitListener();
         detectLane.Init(this);
         vehicleUI.Init(this);
         weaponController.InitBullet(this);

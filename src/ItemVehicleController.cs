@@ -462,11 +462,7 @@ public class ItemVehicleController : MonoBehaviour
 
     public void DeactiveBooster()
     {
-        // Ignored while the boost timer is running, so an early swipe cannot cut off a boost.
-        // UpdateBoosterNitro clears the flag before calling this.
-        if (isCountForEndBooster == true)
-            return;
-
+        isCountForEndBooster = false;
         StartCoroutine(IDeactiveBooster());
     }
 

@@ -204,7 +204,7 @@ public class SpawnEnemyController : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             int idx = this.indexRowSpawnCurrent * 5 + i;
-            if (dataBlockManager.matrixEnemy[idx] != 0)
+            if (dataBlockManager.matrixEnemy[idx] != 0 && (dataBlockManager.matrixEnemy[idx] != 9 || DataController.instance.GetAmountNeededMissionCollection() != -1))
             {
                 Vector3 posSpawn = laneRacingController.GetPosLane(i);
                 bool checkCanRamdomPosition = this.dataBlockManager.CheckCanRamdomPosition(indexRowSpawnCurrent,

@@ -96,7 +96,7 @@ public class CombatTests
             profile.UpdateRivalData(beaten, rivals.IndexOf(beaten));
         });
         RivalData next = RivalSpawner.Instance.GetRival(RivalSpawner.Instance.GetRivalNext(0));
-        session.Run("touch 540 1500", "frames 1");
+        session.Run("touch 540 1500", "wait 0.4");
 
         List<int> row = Play.spawnEnemyController.dataBlockManager.matrixEnemy.Take(5).ToList();
         List<AbsEnemyController> first = Play.listEnemyController.ToList();
@@ -136,6 +136,7 @@ public class CombatTests
         Assert.Same(beaten, ((XP_RivalEnemy)xpRival).rivalData);
         Assert.InRange(xpScore, beaten.Score + 1, next.Score);
         Assert.InRange(appeared.First(a => a.enemy.id == (int)IdEnemy.RIVAL).score, next.Score + 1, int.MaxValue);
+        Assert.DoesNotContain(appeared, a => a.enemy is CollectItemEnemy);
         Assert.Contains(next, RivalSpawner.Instance.listRivalPass);
     }
 
@@ -238,6 +239,28 @@ public class CombatTests
         Assert.False(state.isPowerUp);
         Assert.Equal(bullets, info.GetNumberBullet(0));
 
+        AbsEnemyController missionCar = null;
+        for (int i = 0; i < 60 * 60 && missionCar == null; i++)
+        {
+            session.Run("frames 1");
+            missionCar = Play.listEnemyController.FirstOrDefault(e => e is CollectItemEnemy && e.transform.position.y > 6);
+        }
+        Assert.Equal((int)IdEnemy.ENEMY_MISSION, missionCar.id);
+        Collect(session, Drop(IdItemInGame.MAGNET));
+        Assert.True(state.isMagnetting);
+        int coins = ResultCollection.Instance.coin;
+        AbsItemInGame coin = Play.itemController.Spawn(IdItemInGame.MONEY, new Vector3(Lanes.GetPosLane(Lane.LANE_5).x, 2, 0), null);
+        session.Run(DragTo(missionCar.transform.position.x), "wait 3");
+        Assert.False(coin.gameObject.activeSelf);
+        Assert.True(ResultCollection.Instance.coin >= coins + 10 * info.factorCashValue);
+        int collected = ResultCollection.Instance.itemCollect;
+        Assert.Equal(missionCar.infoParameter.numberItemSpawn, collected);
+        Assert.Contains("UI/Mission/txtItemCollect: " + collected + "/" + DataController.instance.GetAmountNeededMissionCollection(),
+            session.Run("show"));
+        Assert.Equal(collected, PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL_AMOUNT_COLLECTED));
+        session.Run("wait " + (info.maxTimeMagnet - 3));
+        Assert.False(state.isMagnetting);
+
         Collect(session, Drop(IdItemInGame.DOUBLE_COIN));
         Assert.True(state.is2xCoin);
         int bonus = ResultCollection.Instance.bonus;
@@ -255,23 +278,6 @@ public class CombatTests
         Assert.Contains("UI/Info/Coin: " + ResultCollection.Instance.coin, screen);
         Assert.Contains("UI/Info/Gem: " + ResultCollection.Instance.gem, screen);
         Assert.True(ResultCollection.Instance.gem >= GemItem.VALUE_GEM);
-
-        Collect(session, Drop(IdItemInGame.MAGNET));
-        Assert.True(state.isMagnetting);
-        int coins = ResultCollection.Instance.coin;
-        AbsItemInGame coin = Play.itemController.Spawn(IdItemInGame.MONEY, new Vector3(Lanes.GetPosLane(Lane.LANE_5).x, 2, 0), null);
-        Vector3 lane = Lanes.GetPosLane(Lanes.GetIndexLane(Ship.transform.position.x));
-        AbsEnemyController missionCar = Play.spawnEnemyController.SpawnEnemy((int)IdEnemy.ENEMY_COLLECT_ITEM, lane);
-        session.Run("wait 3");
-        Assert.False(coin.gameObject.activeSelf);
-        Assert.True(ResultCollection.Instance.coin >= coins + 10 * info.factorCashValue);
-        int collected = ResultCollection.Instance.itemCollect;
-        Assert.Equal(missionCar.infoParameter.numberItemSpawn, collected);
-        Assert.Contains("UI/Mission/txtItemCollect: " + collected + "/" + DataController.instance.GetAmountNeededMissionCollection(),
-            session.Run("show"));
-        Assert.Equal(collected, PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL_AMOUNT_COLLECTED));
-        session.Run("wait " + (info.maxTimeMagnet - 3));
-        Assert.False(state.isMagnetting);
 
         UserProfileController profile = DataController.instance.UserProfile;
         long savedCoins = profile.dataPlayer.coin;
@@ -322,7 +328,8 @@ public class CombatTests
         Assert.Equal(hp - shooter.infoParameter.damage, info.hpCurrent);
 
         hp = info.hpCurrent;
-        Collect(session, Drop(IdItemInGame.HP));
+        Play.spawnEnemyController.DeleteEnemyNoItem();
+        Collect(session, Play.itemController.Spawn(IdItemInGame.HP, new Vector3(0, Ship.transform.position.y + 3, 0), null));
         Assert.Equal(Mathf.Min(info.hpMax, hp + info.healthPack), info.hpCurrent);
         session.Run("wait 1");
         Assert.Equal(info.hpCurrent / info.hpMax, hpBar.fillAmount, 3);

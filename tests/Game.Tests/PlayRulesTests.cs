@@ -158,11 +158,10 @@ public class PlayRulesTests
     public void AReusedItemFollowsTheCameraZoomOutForItsRetireLine()
     {
         using GameSession session = StartRun(() => { });
+        PickUp(session, IdItemInGame.BOOSTER_NITRO, () => Ship.stateParameterShip.isBoosting);
         AbsItemInGame item = Play.itemController.Spawn(IdItemInGame.MONEY, new Vector3(0, 3, 0), null);
         item.Die();
-        Assert.Same(item, Play.itemController.Spawn(IdItemInGame.MONEY, new Vector3(0, 3, 0), null));
-
-        PickUp(session, IdItemInGame.BOOSTER_NITRO, () => Ship.stateParameterShip.isBoosting);
+        Assert.Same(item, Play.itemController.Spawn(IdItemInGame.MONEY, new Vector3(20, -3, 0), null));
         session.Run("wait 1.5");
         CameraController cam = Play.cameraController;
         Assert.Equal(cam.sizeCamZoomOut, Play.cameraFollow.orthographicSize, 1);
@@ -179,9 +178,9 @@ public class PlayRulesTests
         LaneRacingController lanes = Play.laneRacingController;
         SpawnEnemyController spawner = Play.spawnEnemyController;
         float gone = -Play.cameraController.sizeCamZoomOut - 20;
-        AbsEnemyController first = spawner.SpawnEnemy(1, new Vector3(lanes.GetPosLane(Lane.LANE_1).x, 6, 0));
+        AbsEnemyController first = spawner.SpawnEnemy(1, new Vector3(lanes.GetPosLane(Lane.LANE_1).x, 3, 0));
         spawner.SpawnEnemy(1, new Vector3(lanes.GetPosLane(Lane.LANE_5).x, gone, 0));
-        AbsEnemyController next = spawner.SpawnEnemy(1, new Vector3(lanes.GetPosLane(Lane.LANE_5).x, 6, 0));
+        AbsEnemyController next = spawner.SpawnEnemy(1, new Vector3(lanes.GetPosLane(Lane.LANE_5).x, 3, 0));
 
         session.Run("frames 3");
         Assert.True(first.gameObject.activeSelf && next.gameObject.activeSelf);

@@ -67,6 +67,9 @@ public class PlaySceneTests
         Assert.True(Ship.stateParameterShip.isBoosting);
         Assert.Equal(DataController.instance.dataInput.gameSpeedWithNitro, Play.gameSpeed);
         Assert.DoesNotContain("Hold to start", screen);
+        session.Run("wait 0.5");
+        Assert.False(Ship.stateParameterShip.isBoosting);
+        Assert.Equal(1f, Play.gameSpeed);
 
         LaneRacingController lanes = Play.laneRacingController;
         session.Run(DragTo(lanes.GetPosLane(Lane.LANE_2).x), "frames 5");
