@@ -13,17 +13,7 @@ public class ShopTests
     public ShopTests() =>
         typeof(UISceneMenuController).GetField("showedDailyLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
-    /// <summary>
-    /// A player past the first-run tutorial, in the lobby after closing the daily login.
-    /// </summary>
-    private static GameSession StartInLobby()
-    {
-        GameSession game = new GameSession();
-        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
-        game.Start();
-        game.Run("back");
-        return game;
-    }
+    private static GameSession StartInLobby() => RewardsTests.StartPlayer();
 
     private static Button ButtonIn(Component root, string name) =>
         root.GetComponentsInChildren<Button>(true).First(b => b.name == name);
