@@ -1289,7 +1289,7 @@ public class UserProfileController : MonoBehaviour
 
     private void Version1_7()
     {
-        int levelCurrent = dataPlayer.level;
+        int levelCurrent = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.PLAYER_LEVEL);
 
         // Rounds down to a multiple of 10. Example: level 37 marks 10, 20 and 30 as logged.
         int numberPlay = levelCurrent / 10 * 10;
@@ -1308,7 +1308,7 @@ public class UserProfileController : MonoBehaviour
     /// </summary>
     private void Version1_8()
     {
-        int indexBeforeUpdate = dataPlayer.avatarIndex;
+        int indexBeforeUpdate = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.USER_AVATAR_INDEX);
         switch (indexBeforeUpdate)
         {
             case 0:
@@ -1376,7 +1376,7 @@ public class UserProfileController : MonoBehaviour
     private void Version1_8_2()
     {
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION, -1);
-        PlayerPrefManager.SetScoreBoss(dataPlayer.levelBoss, PlayerPrefManager.GetRivalScore(0, 0));
+        PlayerPrefManager.SetScoreBoss(PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.LEVEL_BOSS), PlayerPrefManager.GetRivalScore(0, 0));
 
         // Delayed by 0.2 s, so it runs after Init finishes and dataPlayer has been loaded.
         Invoke("CheckMission", 0.2f);
@@ -1440,7 +1440,7 @@ public class UserProfileController : MonoBehaviour
         {
             RivalManager.Instance.RandomRival();
             PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.REP_MAX, 0);
-            PlayerPrefManager.SetScoreBoss(dataPlayer.levelBoss, PlayerPrefManager.GetRivalScore(0, 0));
+            PlayerPrefManager.SetScoreBoss(PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.LEVEL_BOSS), PlayerPrefManager.GetRivalScore(0, 0));
         }
     }
 
@@ -1470,7 +1470,7 @@ public class UserProfileController : MonoBehaviour
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.REP_MAX, 0);
         RivalManager.Instance.RandomRival();
 
-        PlayerPrefManager.SetScoreBoss(dataPlayer.levelBoss, PlayerPrefManager.GetRivalScore(0, 0));
+        PlayerPrefManager.SetScoreBoss(PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.LEVEL_BOSS), PlayerPrefManager.GetRivalScore(0, 0));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class ProfileTests
@@ -112,5 +113,26 @@ public class ProfileTests
         Assert.True(PlayerPrefManager.GetUnlockStateSkin(10, 2));
         Assert.Equal(2, PlayerPrefManager.GetCurrentSkin(10));
         Assert.Equal(2, PlayerPrefManager.GetLevelArmorVehicle(10, 1));
+    }
+
+    [Fact]
+    public void UpdateMigrationsOfAnExistingPlayerWorkOnTheSavedAvatarLevelAndBossLevel()
+    {
+        using GameSession game = new GameSession();
+        game.Start();
+        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.USER_AVATAR_INDEX, 1);
+        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.PLAYER_LEVEL, 37);
+        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.LEVEL_BOSS, 2);
+        foreach (string version in new[] { "1.7", "1.8", "1.8.2" })
+        {
+            PlayerPrefs.SetInt("KEY_FIRST_TIME_UPDATE_" + version, 0);
+        }
+
+        game.Restart();
+
+        Assert.Equal(8, Profile.dataPlayer.avatarIndex);
+        Assert.Equal(8, PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.USER_AVATAR_INDEX));
+        Assert.Equal(1, PlayerPrefs.GetInt("KEY_LOGED_PASS_LEVEL_EXP_30"));
+        Assert.Equal(PlayerPrefManager.GetRivalScore(0, 0), PlayerPrefManager.GetScoreBoss(2));
     }
 }
