@@ -237,7 +237,7 @@ public class RankingView : MonoBehaviour {
 		isOnScreen = false;
 		speedFollow = 100;
 		indexFollow = fromIndex;
-		rankingCusor.SetIndex((fromIndex + 1).ToString());
+		rankingCusor.SetIndex((listRankingElement [fromIndex].RecTransf.GetSiblingIndex () + 1).ToString());
 		FocusToIndex(fromIndex, false);
 		SetCusorScore (oldScore, false);
 		
@@ -245,17 +245,20 @@ public class RankingView : MonoBehaviour {
         
 		isOnScreen = true;
 		speedFollow = 10;
-		indexFollow = toIndex;
 		RankingElement rivalElement = listRankingElement [fromIndex];
+		int fromRow = rivalElement.RecTransf.GetSiblingIndex ();
 		RankingState rankingState;
-		if (fromIndex == toIndex) {
+		if (fromRow == toIndex) {
 			rankingState = RankingState.STAY;
-		} else if (fromIndex > toIndex) {
+		} else if (fromRow > toIndex) {
 			rankingState = RankingState.UP;
 		} else {
 			rankingState = RankingState.DOWN;
 		}
 		rivalElement.RecTransf.SetSiblingIndex (toIndex);
+		// toIndex is a row index that counts the player row; the rival list leaves it out.
+		int toListIndex = PlayerRankingElement.RecTransf.GetSiblingIndex () < toIndex ? toIndex - 1 : toIndex;
+		indexFollow = toListIndex;
 		ChangeRankIndexListElement (fromIndex, toIndex);
 		UpdateIndexAllElement ();
 		rankingCusor.SetIndex ((toIndex + 1).ToString ());
@@ -263,7 +266,7 @@ public class RankingView : MonoBehaviour {
 		FocusToIndex(toIndex, true);
 		// The list is reordered after the sibling move so later indexes match the shown order.
 		listRankingElement.RemoveAt (fromIndex);
-		listRankingElement.Insert (toIndex, rivalElement);
+		listRankingElement.Insert (toListIndex, rivalElement);
 
         yield return Yielders.Get(2f);
         

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -171,5 +172,28 @@ public class MenuRulesTests
         string screen = game.Run("wait 1", "show");
         Assert.Contains("Enjoying the ride? Tell us how we are doing!", screen);
         Assert.DoesNotContain("Please rate us 5 stars", screen);
+    }
+
+    [Fact]
+    public void ARivalMovingUpFromBelowThePlayerIsShownAtItsOwnRankWithItsOwnScore()
+    {
+        using GameSession game = StartPlayer();
+        List<RivalData> rivals = Profile.dataPlayer.listRivalData;
+        for (int i = 1; i < rivals.Count; i++)
+        {
+            rivals[i].Score = 2010 - 200 * i;
+        }
+        RivalData mover = rivals[9];
+        mover.ScoreChange = 300;
+        Profile.UpdateRivalData(rivals);
+        Profile.UpdateRepMax(1000);
+        game.Restart();
+
+        Assert.Contains("RANKING/rankingCusor/txtIndex: 11", game.Run("wait 2", "click TabRanking", "wait 0.5", "show"));
+        string screen = game.Run("wait 3", "show");
+        IEnumerable<string> rows = Regex.Matches(screen, @"RankingElement\(Clone\)/txtName: (\w+)\n.*/txtRepPoint: (\d+)").Select(m => m.Groups[1].Value + " " + m.Groups[2].Value);
+        Assert.Equal(Profile.dataPlayer.listRivalData.Select(r => r.Name + " " + r.Score), rows);
+        RankingElement moved = Object.FindObjectsOfType<RankingElement>().Single(e => e.getName == mover.Name);
+        Assert.Same(DataController.instance.dataResource.sprUp, moved.transform.Find("imgRankStatus").GetComponent<Image>().sprite);
     }
 }
