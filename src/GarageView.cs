@@ -442,6 +442,7 @@ public class GarageView : MonoBehaviour
                 }
                 else
                 {
+                    this.listSkinSetElement[i].SetActive(true);
                     // The icon row is looked up by mapping the vehicle id through HASH_ID_VEHICLE.
                     // Each skin uses its own slot index into that sprite list.
                     var index = DataConfig.HASH_ID_VEHICLE[shopDataVehicle.id];
