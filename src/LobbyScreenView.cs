@@ -325,13 +325,9 @@ public class LobbyScreenView : MonoBehaviour
     private IEnumerator I_changeAnim()
     {
         var counter = 0.0f;
-        // Frame time is sampled once, so both the wait and the countdown use the first frame's
-        // delta; a long first frame shortens the interval between overlays for the whole screen's
-        // life.
-        var deltaTime = Time.deltaTime;
         while (true)
         {
-            counter -= deltaTime;
+            counter -= Time.deltaTime;
             if (counter <= 0)
             {
                 counter = 2;
@@ -339,7 +335,7 @@ public class LobbyScreenView : MonoBehaviour
                 // picks each animation about half the time.
                 skeletonCarUI.AnimationState.SetAnimation(1, Random.Range(0, 2) != 1 ? "idle_glass" : "idle_light", false);
             }
-            yield return Yielders.Get(deltaTime);
+            yield return null;
         }
     }
 }
