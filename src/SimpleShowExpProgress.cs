@@ -10,9 +10,8 @@ public class SimpleShowExpProgress : SimpleDataUIShow
     public override void Init(DataController dataController)
     {
         imgProgress = GetComponent<UnityEngine.UI.Image>();
-        base.Init(dataController);
-        // Set after base Init, so the first refresh still uses the type set in the inspector.
         this.typeShow = USER_DATA_SIMPLE.EXP;
+        base.Init(dataController);
     }
 
     protected override void UpdateData(USER_DATA_SIMPLE typeShow)
