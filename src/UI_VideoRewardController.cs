@@ -137,7 +137,8 @@ public class UI_VideoRewardController : AbsExtraScreenController
 
     private void OnWatchVideoFinished(EventInfo eventInfo)
     {
-        if ((RewardVideoType)eventInfo.value == RewardVideoType.Reward)
+        // Every popup opened once stays subscribed; only the one on screen asked for this video.
+        if ((RewardVideoType)eventInfo.value == RewardVideoType.Reward && gameObject.activeInHierarchy)
         {
             HandleShowResult(ShowResult.Finished);
         }

@@ -108,6 +108,24 @@ public class RewardsTests
     }
 
     [Fact]
+    public void AVideoWatchedOnOneOfferPaysOnlyThatOfferAndNotAnEarlierClosedOne()
+    {
+        using GameSession game = new GameSession();
+        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
+        PlayerPrefManager.DayNearestOutGame = DateTime.Now.AddDays(-3);
+        game.Start();
+        game.Run("back", "back");
+        Assert.Null(Object.FindObjectOfType<UI_VideoRewardOffer4Controller>());
+
+        long coin = Profile.dataPlayer.coin;
+        int gem = Profile.dataPlayer.diamond;
+        game.Run("call EventMainMenuManager.OnClickOpenExtraPanel 10 false", "click btn_WatchAds", "frames 2");
+        // 500 coins times the level-1 factor of 1.5.
+        Assert.Equal(coin + 750, Profile.dataPlayer.coin);
+        Assert.Equal(gem, Profile.dataPlayer.diamond);
+    }
+
+    [Fact]
     public void JobsShowProgressAndAClaimedJobIsReplacedByTheNextAfterItsCooldown()
     {
         using GameSession game = StartPlayer();
