@@ -5,7 +5,7 @@ public class VideoRewardOffer4 : DataVideoReward {
     /// Shows when the play count equals one of timesCanShow. After the last entry it shows on every
     /// multiple of 10. Example: with {3,5,8}, counts 3, 5, 8, 10 and 20 show, and 9 does not.
     /// </summary>
-    public virtual bool CanShow()
+    public override bool CanShow()
     {
         if (!base.CanShow())
         {
