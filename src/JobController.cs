@@ -27,7 +27,9 @@ public class JobController : AbsExtraScreenController {
 
     public override void UpdateEachSecond() {
         base.UpdateEachSecond();
-        missionController.UpdateEachSecond();
+        if(missionController != null) {
+            missionController.UpdateEachSecond();
+        }
         jobView.UpdateEachSecond();
     }
 
