@@ -112,6 +112,7 @@ public class UISceneMenuController : MonoBehaviour
         EventGlobalManager.Instance.delegateGetRewardTrans -= GetRewardTransf;
         EventGlobalManager.Instance.delegateMissionChange -= OnMissionChange;
         EventGlobalManager.Instance.delegateSetStateCounterEnergy -= SetStateShowCounterEnergy;
+        PlayerPrefManager.UpdateData -= UpdateStateFuel;
     }
     #endregion
 

@@ -196,4 +196,13 @@ public class MenuRulesTests
         RankingElement moved = Object.FindObjectsOfType<RankingElement>().Single(e => e.getName == mover.Name);
         Assert.Same(DataController.instance.dataResource.sprUp, moved.transform.Find("imgRankStatus").GetComponent<Image>().sprite);
     }
+
+    [Fact]
+    public void AReloadedMenuLeavesNoDestroyedObjectListeningToSavedData()
+    {
+        using GameSession game = StartPlayer();
+        SceneManager.LoadScene("00 MainMenu");
+        game.Run("frames 2");
+        Assert.DoesNotContain(PlayerPrefManager.UpdateData.GetInvocationList(), d => d.Target is Object o && o == null);
+    }
 }
