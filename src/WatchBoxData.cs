@@ -36,7 +36,7 @@ public struct WatchBoxReward
     }
 
     /// <summary>
-    /// Rolled again on every read. Random.Range with ints excludes quantityMax.
+    /// Rolled again on every read, from quantityMin to quantityMax inclusive.
     /// </summary>
     public int Quantity
     {
@@ -44,7 +44,7 @@ public struct WatchBoxReward
         {
             if (factorFollowLevel.Length == 0)
             {
-                return UnityEngine.Random.Range(quantityMin, quantityMax);
+                return UnityEngine.Random.Range(quantityMin, quantityMax + 1);
             }
             else
             {
@@ -56,11 +56,11 @@ public struct WatchBoxReward
                 {
                     // The factor is rounded to one decimal before scaling. Example: a roll of 10
                     // with factor 1.46 gives 10 * 1.5 = 15.
-                    return (int) (UnityEngine.Random.Range(quantityMin, quantityMax) * Math.Round(factorFollowLevel[factorFollowLevel.Length - 1], 1));
+                    return (int) (UnityEngine.Random.Range(quantityMin, quantityMax + 1) * Math.Round(factorFollowLevel[factorFollowLevel.Length - 1], 1));
                 }
                 else
                 {
-                    return (int) (UnityEngine.Random.Range(quantityMin, quantityMax) * Math.Round(factorFollowLevel[level - 1], 1));
+                    return (int) (UnityEngine.Random.Range(quantityMin, quantityMax + 1) * Math.Round(factorFollowLevel[level - 1], 1));
                 }
             }
         }

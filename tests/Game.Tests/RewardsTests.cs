@@ -171,7 +171,7 @@ public class RewardsTests
 
         long coin = Profile.dataPlayer.coin;
         string chest = game.Run("wait 1", "show");
-        Assert.InRange(Profile.dataPlayer.coin - coin, 200, 399);
+        Assert.InRange(Profile.dataPlayer.coin - coin, 200, 400);
         Assert.Contains("txtTimeWatch: 0/5", chest);
         Assert.Contains("objPanelNotAvailable/txtTimeCounter: 19:59:5", chest);
 
