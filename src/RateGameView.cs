@@ -21,6 +21,9 @@ public class RateGameView : AbsExtraScreenController {
 	{
 		base.InitConstant ();
 		backObj = GetComponent<BackObj> ();
+		backObj.closeBtn.onClick.AddListener (() => {
+			DataController.instance.rateController.IsShowing = false;
+		});
 		InitState ();
 	}
 
@@ -35,12 +38,6 @@ public class RateGameView : AbsExtraScreenController {
 		textDialog.DOKill ();
 
 		textDialog.text = Localization.Get (KeyLocalizationConfig.rating_lb_rate_us_des_1.ToString ());
-
-		// Runs on every InitState, so each showing adds one more close listener.
-		backObj.closeBtn.onClick.AddListener (() => {
-			DataController.instance.rateController.IsShowing = false;
-		});
-
 	}
 
 
