@@ -33,6 +33,7 @@ public class RankingCusor : MonoBehaviour {
 		if (isSmooth) {
 			txtRepPoint.DOText (repPoint, 1f, false, ScrambleMode.Numerals);
 		} else {
+			txtRepPoint.DOKill ();
 			txtRepPoint.text = repPoint;
 		}
 	}
