@@ -115,6 +115,7 @@ namespace Data.DX
         /// </summary>
         protected override void OnAfterDeserialize()
         {
+            if (dataUpdates == null) return;
             var dictionary = new Dictionary<IndexGunSet, List<DataUpdate>>(dataUpdates, new GunSetEnumComparer());
             dataUpdates = dictionary;
         }
