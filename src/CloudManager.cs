@@ -78,7 +78,7 @@ public class CloudManager : AbsBonus {
 		float timeStart = Time.time;
         float distance = zTo - zFrom;
         while(Time.time - timeStart < duration) {
-			tempZ = zFrom - (Time.time - timeStart) / duration * distance;
+			tempZ = zFrom + (Time.time - timeStart) / duration * distance;
 			for (int i = 0; i < scrollCloud.Length; i++) {
 				scrollCloud[i].ZoomOut(tempZ);
 			}

@@ -240,7 +240,13 @@ public class BossDroneFeverTests
         Assert.Contains(Play.listEnemyController, e => e.id == (int)IdEnemy.BOX_FEVER_1);
         Assert.DoesNotContain(Play.listEnemyController, e => e.id != (int)IdEnemy.BOX_FEVER_1);
 
-        session.Run("wait " + (Ship.infoParameterShip.maxTimeFever1 - 1));
+        for (int i = 0; i < 60 * 60 && Ship.stateParameterShip.isFever1; i++)
+        {
+            session.Run("frames 1");
+        }
+        session.Run("wait 0.5");
+        Assert.All(Play.bonusController.GetComponentsInChildren<ScrollItem>(), c => Assert.InRange(c.transform.position.z, 1f, DataCf.ZPositionBonusBegin));
+        session.Run("wait 3");
         Assert.False(Ship.stateParameterShip.isFever1);
         Assert.False(Play.bonusController.gameObject.activeSelf);
         Assert.True(Play.cameraFollow.orthographic);
