@@ -65,7 +65,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
         btn_AdsToContinue.onClick.AddListener(OnClickPlayAdsToContinue);
         btnPlayContinue.onClick.AddListener(OnPlayContinueByBuyGem);
         btnEndContinue.onClick.AddListener(OnEndPlayContinue);
-        btn_Free.onClick.AddListener(OnPlayContinue);
+        btn_Free.onClick.AddListener(OnFinishedWathVideoAds);
 
         playedAds = false;
     }

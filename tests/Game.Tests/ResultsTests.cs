@@ -134,6 +134,21 @@ public class ResultsTests
     }
 
     [Fact]
+    public void InTheTutorialRunTheFreeContinueCostsNoGems()
+    {
+        using GameSession session = StartRun(5, 5, () =>
+        {
+            PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 1);
+            MainMenuTutorialManager.TutorialProcess = (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY;
+        });
+        Crash(session);
+        session.Run("click btn_Free");
+        Assert.False(ContinueShown);
+        Assert.False(Ship.stateParameterShip.isDie);
+        Assert.Equal(5, PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.DIAMOND));
+    }
+
+    [Fact]
     public void GameOverCountsTheRunIntoTheProfileAndContinueShowsTheMenuWithTheNewTotals()
     {
         using GameSession session = StartRun(5, 20, () =>
