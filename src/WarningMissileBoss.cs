@@ -67,7 +67,7 @@ public class WarningMissileBoss : AbsObjectController {
         float xPosLane = laneRacingController.GetPosLane(laneSpawnWarning).x;
         // The ship is hit when it is within half a lane width of the lane's x. Example: with lane
         // x 2 and width 3, a ship at 1 or 3 is hit and a ship at 4 is not.
-        if ((xPosLane < xPosShip && xPosLane + widthLane * 0.5f > xPosShip) || (xPosLane > xPosShip && xPosLane - widthLane * 0.5f < xPosShip)) {
+        if ((xPosLane <= xPosShip && xPosLane + widthLane * 0.5f > xPosShip) || (xPosLane > xPosShip && xPosLane - widthLane * 0.5f < xPosShip)) {
             AudioAssistant.Shot("boss2_explode");
             shipController.HP(damageRocket, true);
             Com.LuisPedroFonseca.ProCamera2D.ShakePreset effect = Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake.Instance.ShakePresets[0];

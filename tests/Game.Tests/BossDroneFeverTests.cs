@@ -275,6 +275,23 @@ public class BossDroneFeverTests
     }
 
     [Fact]
+    public void ALaneRocketHitsAShipRightOnTheLaneCentre()
+    {
+        using GameSession session = StartRun(() => { });
+        session.Run("wait 1");
+        Lane lane = (Lane)Play.laneRacingController.GetIndexLane(Ship.transform.position.x);
+        Assert.Equal(Play.laneRacingController.GetPosLane(lane).x, Ship.transform.position.x);
+        float hp = Ship.infoParameterShip.hpCurrent + Ship.infoParameterShip.amor;
+
+        WarningMissileBoss warning = Play.poolManager.SpawnGameObj(10).GetComponent<WarningMissileBoss>();
+        warning.gameObject.SetActive(true);
+        warning.SetUpParameter(lane, 0.5f, 10, null);
+        warning.Init(Ship.transform.position + Vector3.up);
+        session.Run("wait 1");
+        Assert.Equal(hp - 10, Ship.infoParameterShip.hpCurrent + Ship.infoParameterShip.amor);
+    }
+
+    [Fact]
     public void BelowTheLevelThatUnlocksFever2EachFeverPickUpStartsFever1()
     {
         using GameSession session = StartRun(() => PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.PLAYER_LEVEL, 33));
