@@ -314,7 +314,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
         // instead.
         if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
         {
-            OnPlayContinue();
+            OnFinishedWathVideoAds();
             return;
         }
 
