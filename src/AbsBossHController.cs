@@ -60,7 +60,6 @@ public class AbsBossHController : AbsBossController
         typePattern = TypePattern.Pattern1;
         // InitPattern reads lstIndexsStateInPattern, so the list has to exist before this call.
         InitPattern();
-        timer = 0;
         ActiveEffectPattern();
     }
     protected virtual void ResetObject() { }
