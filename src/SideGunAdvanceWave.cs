@@ -20,6 +20,7 @@ public class SideGunAdvanceWave : MainGunBulletWave
         m_shooting = true;
         SetUpPositionBullet();
         SetUpBullet();
+        FinishedShot();
     }
 
     public override void SetUpBullet()

@@ -223,6 +223,28 @@ public class CombatTests
     }
 
     [Fact]
+    public void TheAdvanceGunFiresOnAfterAVolleyFoundNoBulletInThePool()
+    {
+        using GameSession session = StartRun();
+        InfoParameterVehicle info = Ship.infoParameterShip;
+        GameObject[] weapons = Play.dataResource.listObjWeapon;
+        int id = (int)DataConfig.CONVERT_GUN_ADVANCE_TO_BULLET[info.idGunAdvance];
+        GameObject prefab = weapons[id];
+        session.Run("touch 540 1500");
+        for (int i = 0; i < 60 * 30 && !ShipBullets().Any(b => b.damage == info.advanceMainGunDamage); i++)
+        {
+            session.Run("frames 1");
+        }
+
+        // The pool has only the first volley's bullets, all in flight, and no prefab to make more.
+        weapons[id] = null;
+        session.Run("wait 0.5");
+        weapons[id] = prefab;
+        session.Run("wait 2");
+        Assert.Contains(ShipBullets(), b => b.damage == info.advanceMainGunDamage);
+    }
+
+    [Fact]
     public void PickUpsTakeEffectForTheirTimeAndTheHudAndSavedTotalsShowThem()
     {
         using GameSession session = StartRun(profile => profile.UpdateIndexMission(0));
