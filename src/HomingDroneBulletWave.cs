@@ -88,5 +88,6 @@ public class HomingDroneBulletWave : UbhBaseShot
                 true, 20, 5);
             FinishedShot();
         }
+        FinishedShot();
     }
 }

@@ -60,6 +60,25 @@ public class PlayRulesTests
     }
 
     [Fact]
+    public void AHomingDroneFiresOnAfterAVolleyFoundNoBullet()
+    {
+        using GameSession session = StartRun(() => PlayerPrefManager.SetQuantityDrone((int)IdDrone.DRONE_HOMING, 1));
+        PickUp(session, IdItemInGame.DRONE, () => Play.listDroneController.Count == 1);
+        HomingDroneBulletWave gun = Play.listDroneController[0].GetComponentInChildren<HomingDroneBulletWave>();
+        // A weapon the resource has no bullet for: the pool hands out none.
+        gun.idWeapon = (IdWeapon)(-1);
+        session.Run("wait 1");
+        gun.idWeapon = IdWeapon.HOMING_ROCKET_DRONE;
+        bool fired = false;
+        for (int i = 0; i < 120 && !fired; i++)
+        {
+            session.Run("frames 1");
+            fired = UnityEngine.Object.FindObjectsOfType<DroneBullet>().Any(b => b.gameObject.activeInHierarchy);
+        }
+        Assert.True(fired);
+    }
+
+    [Fact]
     public void AFreezeDroneLeavesTheEnemyRowsSpacedAsBefore()
     {
         using GameSession session = StartRun(() => PlayerPrefManager.SetQuantityDrone((int)IdDrone.DRONE_FREEZE, 1));
