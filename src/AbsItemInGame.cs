@@ -87,6 +87,7 @@ public class AbsItemInGame : MonoBehaviour
     {
         this.enemySpawnThis = enemySpawnThis;
         InitListenObserver();
+        ZoneItem();
         mTrans.position = posStart;
         mObj.SetActive(true);
 

@@ -191,6 +191,20 @@ public class PlayRulesTests
     }
 
     [Fact]
+    public void AnItemPooledDuringTheZoomOutTakesTheNewRetireLineWhenReused()
+    {
+        using GameSession session = StartRun(() => { });
+        AbsItemInGame item = Play.itemController.Spawn(IdItemInGame.GEM, new Vector3(0, 3, 0), null);
+        item.Die();
+        PickUp(session, IdItemInGame.BOOSTER_NITRO, () => Ship.stateParameterShip.isBoosting);
+        session.Run("wait 1.5");
+        Assert.Same(item, Play.itemController.Spawn(IdItemInGame.GEM, new Vector3(20, -3, 0), null));
+        item.transform.position = new Vector3(Ship.transform.position.x + 2, -Play.cameraController.sizeCamZoomIn - 2.5f, 0);
+        session.Run("frames 1");
+        Assert.True(item.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void AnEnemyLeavingTheRoadDoesNotMakeTheNextOneMissItsStep()
     {
         using GameSession session = StartRun(() => { });
