@@ -52,6 +52,7 @@ public class DroneBossWave : UbhBaseShot
 	/// </summary>
 	private IEnumerator ShotCoroutine()
 	{
+		IEnumerator burst = iShoot;
 		for (int i = 0; i < m_bulletNum; i++)
 		{
 			UbhBullet bullet = ScenePlayController.instance.poolManager.SpawnBullet((int)(idWeapon));
@@ -65,6 +66,6 @@ public class DroneBossWave : UbhBaseShot
 			AudioAssistant.Shot("enemy_shot");
 			yield return Yielders.Get(fireRate);
 		}
-		StopCoroutine(iShoot);
+		StopCoroutine(burst);
 	}
 }
