@@ -160,7 +160,7 @@ public class InfoParameterVehicle
         advanceMainGunCount = dataUpdateVehicle.GetMainAdavanceBulletCount(idGunAdvance, levelAdvanceGun);
         advanceMainGunDamage = dataUpdateVehicle.GetMainAdvanceDamage(idGunAdvance, levelAdvanceGun);
         speedBullet = dataUpdateVehicle.GetSpeedBulletNormal(idGunAdvance, levelSideGun);
-        speedAdvanceBullet = dataUpdateVehicle.GetSpeedBulletAdvance(idGunAdvance, levelSideGun);
+        speedAdvanceBullet = dataUpdateVehicle.GetSpeedBulletAdvance(idGunAdvance, levelAdvanceGun);
         hpMax = dataUpdateVehicle.GetHp(idGunAdvance, levelAmor);
         // The vehicle starts every run at full HP.
         hpCurrent = hpMax;
