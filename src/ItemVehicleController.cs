@@ -347,12 +347,14 @@ public class ItemVehicleController : MonoBehaviour
 
     public void ActiveBooster(float timeBoosting)
     {
-        // A boost that is already running is only extended, and only if the new time is longer.
-        // Speed, camera and collider are not applied a second time.
+        // A boost that is already running, or still ending, is only extended, and only if the new
+        // time is longer; its countdown runs again. Speed, camera and collider are not applied a
+        // second time.
         if (vehicleController.stateParameterShip.isBoosting) {
             if (timeBoosting > counterBooster) {
                 counterBooster = timeBoosting;
             }
+            isCountForEndBooster = true;
             return;
         }
         counterBooster = timeBoosting;
@@ -462,19 +464,26 @@ public class ItemVehicleController : MonoBehaviour
 
     public void DeactiveBooster()
     {
+        if (!vehicleController.stateParameterShip.isBoosting)
+            return;
         isCountForEndBooster = false;
         StartCoroutine(IDeactiveBooster());
     }
 
     /// <summary>
     /// Enemy spawning is paused across the change back to normal speed. It resumes after 0.1 s
-    /// multiplied by the restored game speed, once enemies carrying items have been deleted.
+    /// multiplied by the restored game speed, once enemies carrying items have been deleted. A
+    /// boost picked up in the first 0.2 s keeps the boost on.
     /// </summary>
     protected virtual IEnumerator IDeactiveBooster() {
         fxBoosterNitroClear.SetActive(true);
         scenePlayController.evenGamePlayManager.delaySpawnEnemy(true);
         AudioAssistant.Shot("nitro_end");
         yield return Yielders.Get(0.2f);
+        if (isCountForEndBooster) {
+            scenePlayController.evenGamePlayManager.delaySpawnEnemy(false);
+            yield break;
+        }
         fxBoosterNitro.SetActive(false);
         vehicleController.stateParameterShip.isBoosting = false;
         vehicleController.mBigCollider.enabled = false;
