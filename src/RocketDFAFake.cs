@@ -107,8 +107,7 @@ public class RocketDFAFake : MonoBehaviour
                 rocket.gameObject.SetActive(true);               
                 rocket.InitShoot(infoUbh, transform.position);
                 transform.localPosition = 0.5f * Vector3.up;
-                // The yellow animation is played here whatever the current type is.
-                skinAnim.AnimationState.SetAnimation(0, animSharkNameYellow, true);
+                PlayAnimShark(true);
                 state = State.Reload;
             }
         }
