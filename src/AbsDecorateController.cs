@@ -63,8 +63,7 @@ public class AbsDecorateController : MonoBehaviour
     public virtual void InitPosition(Vector3 v3PosSpawn)
     {
         tempVector3 = v3PosSpawn;
-        // The offset pushes the object away from the centre on its own side, but the object is
-        // still placed at the raw spawn point; Move then jumps it to tempVector3.
+        // The offset pushes the object away from the centre on its own side.
         if (v3PosSpawn.x < 0)
         {
             tempVector3.x = tempVector3.x - offsizeX;
@@ -74,7 +73,7 @@ public class AbsDecorateController : MonoBehaviour
             tempVector3.x = tempVector3.x + offsizeX;
         }
 
-        mTrans.position = v3PosSpawn;
+        mTrans.position = tempVector3;
     }
 
     public virtual void UpdateFrame()
