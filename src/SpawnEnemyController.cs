@@ -440,7 +440,7 @@ public class SpawnEnemyController : MonoBehaviour
             }
         }
 
-        if (indexRivalTemp != -1)
+        if (indexRivalTemp != -1 && !changeRivalToXp)
         {
             dataRivalChangeToXp = listRivalPlayed[indexRivalTemp];
             changeRivalToXp = true;
