@@ -127,7 +127,7 @@ public class LobbyScreenUIController : AbsMainMenuController
     public void OnClickGoToMap()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(4, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.MAP, false);
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class LobbyScreenUIController : AbsMainMenuController
     public void OnClickOpenVideoRewardDaily()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(15, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.WATCH_VIDEO_DAILY, false);
     }
 
     private void OnUserVideClickNo()
@@ -211,25 +211,25 @@ public class LobbyScreenUIController : AbsMainMenuController
 
     public void GoToUpgrade()
     {
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(0, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.GARAGE, false);
     }
 
     public void GoToAvatarChooser()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(6, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.AVATAR, false);
     }
 
     public void GoToMission()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(1, true);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.MISSION, true);
     }
 
     public void GoToSetting()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(5, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.SETTING, false);
     }
 
     public void UpdateAvatarCar()
@@ -247,12 +247,12 @@ public class LobbyScreenUIController : AbsMainMenuController
     public void OnClickPiggyBank()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(18, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.PIGGY_BANK, false);
     }
 
     public void OnClickUpgradePiggyBank()
     {
         AudioAssistant.Shot("UI_setting_profile");
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(19, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.PIGGY_UPGRADE, false);
     }
 }

@@ -141,12 +141,12 @@ public class LobbyScreenView : MonoBehaviour
 
     private void OnClickButtonPopUpNewCar()
     {
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(24, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.POP_UP_BUY_CAR_ONE_TIME, false);
     }
 
     private void OnclickButtonPopUp3Drone()
     {
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(25, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.POP_UP_BUY_3_DRONE_ONE_TIME, false);
     }
 
     public void SetStatePopUpBuyCar(bool allowShow)

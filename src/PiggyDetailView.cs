@@ -205,7 +205,7 @@ public class PiggyDetailView : MonoBehaviour
     {
         AudioAssistant.Shot("UI_setting_profile");
         backObj.DoOff();
-        EventMainMenuManager.instance.OnClickOpenExtraPanel(19, false);
+        EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.PIGGY_UPGRADE, false);
     }
 
     void ClaimReward()
