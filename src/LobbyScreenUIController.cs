@@ -95,8 +95,8 @@ public class LobbyScreenUIController : AbsMainMenuController
 
     public void UpdateStateButtonPopUpBuyCar()
     {
-        // Hidden once vehicle 17 is unlocked, even when the flag is set.
-        lobbyView.SetStatePopUpBuyCar(isShowPopUpBuyCar && !dataController.UserProfile.IsThisCarUnlock(17));
+        // Hidden once the HAPPY_BIRTHDAY_DONUT car is unlocked, even when the flag is set.
+        lobbyView.SetStatePopUpBuyCar(isShowPopUpBuyCar && !dataController.UserProfile.IsThisCarUnlock((int)CarsName.HAPPY_BIRTHDAY_DONUT));
     }
 
     public override void InitState()
@@ -168,7 +168,7 @@ public class LobbyScreenUIController : AbsMainMenuController
         // Play counters and the mission job are updated before the scene load so they are recorded
         // for this race.
         dataController.UserProfile.UpdateTimePlayToAdsPlay();
-        dataController.UserProfile.UpdateQuantityJob(205);
+        dataController.UserProfile.UpdateQuantityJob((int)IdJobBase.PLAY_GAME);
         AudioAssistant.Shot("start");
         ResultCollection.Instance.timePlayGame++;
         DataController.instance.GoToNextScene();
