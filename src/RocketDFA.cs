@@ -224,7 +224,7 @@ public class RocketDFA : UbhBulletEnemy, IHealth
 
     public virtual void EffectHited()
     {
-        GameObject effect = poolManager.SpawnGameObj(2);
+        GameObject effect = poolManager.SpawnGameObj((int)IdObjIngame.FIRE_COLLIDER);
         ScenePlayController.instance.listObjectController.Add(effect.GetComponent<AbsObjectController>());
         // The hit effect is parented to the rocket so it moves with it.
         effect.transform.parent = this.transform;
@@ -243,7 +243,7 @@ public class RocketDFA : UbhBulletEnemy, IHealth
     public virtual void EffectDie()
     {
         // The death effect is not parented, so it outlives the rocket once the rocket is disabled.
-        GameObject effect = poolManager.SpawnGameObj(0);
+        GameObject effect = poolManager.SpawnGameObj((int)IdObjIngame.EXPLODE);
         ScenePlayController.instance.listObjectController.Add(effect.GetComponent<AbsObjectController>());
         effect.GetComponent<PS_Enemy>().Init(posEffect.position);
         effect.SetActive(true);

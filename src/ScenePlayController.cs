@@ -389,10 +389,10 @@ public class ScenePlayController : MonoBehaviour
     }
     void GetListIdOtherObject(List<ObjectInit> listObjectOther)
     {
-        listObjectOther.Add(new ObjectInit(0, 5));
+        listObjectOther.Add(new ObjectInit((int)IdObjIngame.EXPLODE, 5));
         listObjectOther.Add(new ObjectInit(PoolGameObjectCf.KEY_EFFECT_MINE, 1));
         listObjectOther.Add(new ObjectInit(PoolGameObjectCf.KEY_EFFECT_ROCKET_DFA_IN_ALERTATE, 1));
-        listObjectOther.Add(new ObjectInit(2, 10));
+        listObjectOther.Add(new ObjectInit((int)IdObjIngame.FIRE_COLLIDER, 10));
         listObjectOther.Add(new ObjectInit(PoolGameObjectCf.KEY_FLASH, 5));
     }
 
