@@ -211,8 +211,8 @@ public class PiggyDetailView : MonoBehaviour
     void ClaimReward()
     {
         Singleton<PiggyController>.Instance.ClaimReward();
-        // Index 1 of the reward icon lists is used as the gem icon.
-        int indexPicture = 1;
+        // The reward icon lists are indexed by TypeGift.
+        int indexPicture = (int)TypeGift.DIAMOND;
         Sprite gemIcon = DataController.instance.dataResource.listIconReward[indexPicture];
         GameObject fxGemIcon = DataController.instance.dataResource.listFxIconReward[indexPicture];
         int amountSpawner = 2;
