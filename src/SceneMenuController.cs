@@ -81,7 +81,7 @@ public class SceneMenuController : BaseScene
         DataController dataCtrl = DataController.instance;
         if(dataCtrl.UserProfile.IsThisPickUpUnlocked(PickUpCollection.FLAME) == false)
         {
-            if (dataCtrl.UserProfile.dataPlayer.level >= 15)
+            if (dataCtrl.UserProfile.dataPlayer.level >= DataConfig.LEVEL_START_FEVER_ONE)
             {
                 dataCtrl.UserProfile.UnlockPickUp(PickUpCollection.FLAME);
             } 
@@ -89,7 +89,7 @@ public class SceneMenuController : BaseScene
 
         if (dataCtrl.UserProfile.IsThisPickUpUnlocked(PickUpCollection.PIRATE) == false)
         {
-            if (dataCtrl.UserProfile.dataPlayer.level >= 34)
+            if (dataCtrl.UserProfile.dataPlayer.level >= DataConfig.LEVEL_START_FEVER_TWO)
             {
                 dataCtrl.UserProfile.UnlockPickUp(PickUpCollection.PIRATE);
             }
@@ -97,7 +97,7 @@ public class SceneMenuController : BaseScene
 
         if(dataCtrl.UserProfile.dataPlayer.isActiveMission == false)
         {
-            if(dataCtrl.UserProfile.dataPlayer.level >= 22)
+            if(dataCtrl.UserProfile.dataPlayer.level >= DataConfig.LEVEL_START_MISSION)
             {
                 dataCtrl.UserProfile.UpdateActiveMission();
             }
