@@ -116,9 +116,9 @@ public class PushNotificationManager : MonoBehaviour {
 			// the lookup or the index below fails.
 			int lenth = listDataNotifies [type].notifies.Length;
 
-			int num = UnityEngine.Random.Range (0, lenth);
+			int indexNotify = UnityEngine.Random.Range (0, lenth);
 
-			DataPushNotification data = listDataNotifies [type].notifies [num];
+			DataPushNotification data = listDataNotifies [type].notifies [indexNotify];
 
 			LocalNotification.SendNotification(1234 + i, timePushNotifies[i].timePush - DateTime.Now, data.title,data.message, new Color32(0x00, 0x99, 0xFF, 255), true, true, true, "app_icon", 
 				null, "default", new LocalNotification.Action[0]);

@@ -39,11 +39,11 @@ public class RateController : MonoBehaviour {
 	/// One to four stars open the social page, five or more open the store listing; both count as
 	/// rated. Zero or less changes nothing but still closes the prompt state.
 	/// </summary>
-	public void StarChoisseHandle(int num){
-		if (num >= 1 && num <= 4) {
+	public void StarChoisseHandle(int stars){
+		if (stars >= 1 && stars <= 4) {
 			Application.OpenURL ("https://www.facebook.com/ExampleGamePage/");
 			IsRated = 1;
-		} else if (num >= 5) {
+		} else if (stars >= 5) {
 			Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.racinggame");
 			IsRated = 1;
 		}
