@@ -85,17 +85,11 @@ public class PushNotificationManager : MonoBehaviour {
 	/// gives 19:25 today.
 	/// </summary>
 	public DateTime GetTimePushComond(DateTime timePush,int timeWant){
-		double random = 0;
-
 		if (timePush.Hour < timeWant) {
 			timePush = timePush.AddHours (timeWant - timePush.Hour);
 		} else {
 			timePush = timePush.AddHours (timeWant + (24 - timePush.Hour));
 		}
-
-		timePush = timePush.AddHours (random);
-
-
 
 		return timePush;
 	}
