@@ -59,10 +59,9 @@ public class ShootEnemy : AbsEnemyController
 
     public virtual bool GetConditionShoot()
     {
-        var result = true;
         // Both bounds are exclusive of the outside, so exactly on a bound still shoots.
         if ((mTrans.position.y > yStartShoot || mTrans.position.y < yEndShoot)) return false;
 
-        return result;
+        return true;
     }
 }
