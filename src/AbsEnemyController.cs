@@ -208,20 +208,19 @@ public class AbsEnemyController : MonoBehaviour, IHealth
     public virtual void UpdateJob()
     {
         sceneController.evenGamePlayManager.OnEnemyDie?.Invoke(this, infoParameter.scoreForVehilce);
-        // Numbers passed to UpdateJobData are mission job ids.
-        sceneController.evenGamePlayManager.UpdateJobData(214);
-        sceneController.evenGamePlayManager.UpdateJobData(210);
+        sceneController.evenGamePlayManager.UpdateJobData((int)IdJobBase.DESTROY_ENEMIES);
+        sceneController.evenGamePlayManager.UpdateJobData((int)IdJobBase.DESTROY_ENEMIES_1_RACE);
         if (sceneController.shipController.infoParameterShip.IsHpBelow50Percent)
         {
-            sceneController.evenGamePlayManager.UpdateJobData(212);
+            sceneController.evenGamePlayManager.UpdateJobData((int)IdJobBase.DESTROY_ENEMIES_WITH_BELOW_50_PERCENT_HP_1_RACE);
         }
         if (sceneController.shipController.publicInfo.GetDroneNumber() == 1)
         {
-            sceneController.evenGamePlayManager.UpdateJobData(219);
+            sceneController.evenGamePlayManager.UpdateJobData((int)IdJobBase.DESTROY_ENEMIES_WITH_1_DRONE_ACTIVE);
         }
         if (sceneController.shipController.publicInfo.GetDroneNumber() == 2)
         {
-            sceneController.evenGamePlayManager.UpdateJobData(206);
+            sceneController.evenGamePlayManager.UpdateJobData((int)IdJobBase.DESTROY_ENEMIES_WITH_2_DRONE_ACTIVE);
         }
     }
 
