@@ -24,9 +24,9 @@ public class AbsPlanesController : AbsEnemyController
 
     public override void ExplodeEnemy(Vector3 v3Position)
     {
-        // Pool id 5 is the enemy explosion prefab; it is registered with the scene before it is
+        // The fever box explosion is registered with the scene before it is
         // initialized and shown.
-        GameObject ps_EnemyObj = sceneController.poolManager.SpawnGameObj(5); //prefab phát nổ enemy
+        GameObject ps_EnemyObj = sceneController.poolManager.SpawnGameObj((int)IdObjIngame.FX_BOX_EXPLO_FEVER1); //prefab phát nổ enemy
         sceneController.listObjectController.Add(ps_EnemyObj.GetComponent<AbsObjectController>());
         ps_EnemyObj.GetComponent<PS_Enemy>().Init(v3Position, dataEnemy);
         ps_EnemyObj.SetActive(true);
