@@ -77,27 +77,27 @@ public class DailyLoginViewer : MonoBehaviour
         switch (typeGift)
         {
             case TypeGift.DRONE_1:
-                int idHash = DataConfig.HASH_ID_DRONE[50];
+                int idHash = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_NORMAL];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash];
                 break;
             case TypeGift.DRONE_2:
-                int idHash1 = DataConfig.HASH_ID_DRONE[51];
+                int idHash1 = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_REPAIR];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash1];
                 break;
             case TypeGift.DRONE_3:
-                int idHash2 = DataConfig.HASH_ID_DRONE[52];
+                int idHash2 = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_HOMING];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash2];
                 break;
             case TypeGift.DRONE_4:
-                int idHash3 = DataConfig.HASH_ID_DRONE[60];
+                int idHash3 = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_SHIELD];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash3];
                 break;
             case TypeGift.DRONE_5:
-                int idHash4 = DataConfig.HASH_ID_DRONE[54];
+                int idHash4 = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_LAZER];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash4];
                 break;
             case TypeGift.DRONE_6:
-                int idHash5 = DataConfig.HASH_ID_DRONE[59];
+                int idHash5 = DataConfig.HASH_ID_DRONE[(int)IdDrone.DRONE_SAW];
                 sprite = DataController.instance.dataResource.listDroneBigSize[idHash5];
                 break;
         }
