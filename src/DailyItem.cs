@@ -50,43 +50,43 @@ public class DailyItem : MonoBehaviour
         switch (typeGift)
         {
             case TypeGift.COIN:
-                spriteIcon = DataController.instance.dataResource.listIconReward[0];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.COIN];
                 break;
             case TypeGift.DIAMOND:
-                spriteIcon = DataController.instance.dataResource.listIconReward[1];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DIAMOND];
                 break;
             case TypeGift.FUEL:
-                spriteIcon = DataController.instance.dataResource.listIconReward[2];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.FUEL];
                 break;
             case TypeGift.EXP:
-                spriteIcon = DataController.instance.dataResource.listIconReward[3];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.EXP];
                 break;
             case TypeGift.GOLD_CASH:
-                spriteIcon = DataController.instance.dataResource.listIconReward[4];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.GOLD_CASH];
                 break;
             case TypeGift.MAX_FUEL:
-                spriteIcon = DataController.instance.dataResource.listIconReward[5];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.MAX_FUEL];
                 break;
             case TypeGift.UNLIMITED_FUEL:
-                spriteIcon = DataController.instance.dataResource.listIconReward[6];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.UNLIMITED_FUEL];
                 break;
             case TypeGift.DRONE_1:
-                spriteIcon = DataController.instance.dataResource.listIconReward[7];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_1];
                 break;
             case TypeGift.DRONE_2:
-                spriteIcon = DataController.instance.dataResource.listIconReward[8];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_2];
                 break;
             case TypeGift.DRONE_3:
-                spriteIcon = DataController.instance.dataResource.listIconReward[9];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_3];
                 break;
             case TypeGift.DRONE_4:
-                spriteIcon = DataController.instance.dataResource.listIconReward[10];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_4];
                 break;
             case TypeGift.DRONE_5:
-                spriteIcon = DataController.instance.dataResource.listIconReward[11];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_5];
                 break;
             case TypeGift.DRONE_6:
-                spriteIcon = DataController.instance.dataResource.listIconReward[12];
+                spriteIcon = DataController.instance.dataResource.listIconReward[(int)TypeGift.DRONE_6];
                 break;
         }
 
