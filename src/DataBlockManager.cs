@@ -42,13 +42,13 @@ public class DataBlockManager
     }
     public bool CheckCanRamdomPosition(int rowCheck, int idEnemy)
     {
-        // Enemy ids 7, 8, 9 and 10 never move randomly and never get swapped, whatever the block
+        // Traps and mission enemies never move randomly and never get swapped, whatever the block
         // settings say.
-        return idEnemy != 9 && idEnemy != 10 && idEnemy != 7 && idEnemy != 8 && dataBlock.CanRandom(rowCheck);
+        return idEnemy != (int)IdEnemy.ENEMY_MISSION && idEnemy != (int)IdEnemy.ENEMY_MISSION_MOVE && idEnemy != (int)IdEnemy.ENEMY_TRAP1 && idEnemy != (int)IdEnemy.ENEMY_TRAP2 && dataBlock.CanRandom(rowCheck);
     }
     public bool CheckCanChangeEnemy(int idEnemy)
     {
-        return idEnemy != 9 && idEnemy != 10 && idEnemy != 7 && idEnemy != 8;
+        return idEnemy != (int)IdEnemy.ENEMY_MISSION && idEnemy != (int)IdEnemy.ENEMY_MISSION_MOVE && idEnemy != (int)IdEnemy.ENEMY_TRAP1 && idEnemy != (int)IdEnemy.ENEMY_TRAP2;
     }
     public float GetDistance(int row)
     {
