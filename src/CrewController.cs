@@ -76,8 +76,7 @@ public class CrewController : AbsMainMenuController
     private void UpdateNotifyOpenChest(USER_DATA_SIMPLE typeShow)
     {
         if (typeShow != USER_DATA_SIMPLE.GOLD_CASH) return;
-        // 50 is the chest price; OpenChestDrone and CrewNotify use the same number.
-        crewViewer.InitStateNotiOpenChest(dataController.UserProfile.dataPlayer.goldCash >= 50);
+        crewViewer.InitStateNotiOpenChest(dataController.UserProfile.dataPlayer.goldCash >= DataConfig.AMOUNT_GEAR_TO_OPEN_CHEST);
     }
 
     /// <summary>
@@ -177,7 +176,7 @@ public class CrewController : AbsMainMenuController
     public void OpenChestDrone()
     {
         int quantityItem = dataController.UserProfile.dataPlayer.goldCash;
-        if (quantityItem < 50)
+        if (quantityItem < DataConfig.AMOUNT_GEAR_TO_OPEN_CHEST)
         {
             AudioAssistant.Shot("crashed_countdown");
             dataController.popUpManager.ShowAskQuestion(Localization.Get(KeyLocalizationConfig.pop_up_ask_buy_gear.ToString()), EventMainMenuManager.instance.OnGoToShop, null);
@@ -198,7 +197,7 @@ public class CrewController : AbsMainMenuController
         ResultCollection.Instance.SetIdDrone(idDroneRandom);
 
         // The charge is taken only after a valid drone id is drawn.
-        dataController.UserProfile.UpdateGoldCash(-50);
+        dataController.UserProfile.UpdateGoldCash(-DataConfig.AMOUNT_GEAR_TO_OPEN_CHEST);
 
         if (!dataController.UserProfile.IsThisDroneUnlocked(idDroneRandom))
         {

@@ -43,7 +43,7 @@ public class CrewNotify : BaseNotify
             }
             else if (typeShows[i] == USER_DATA_SIMPLE.GOLD_CASH)
             {
-                if (quantityNow >= 50)
+                if (quantityNow >= DataConfig.AMOUNT_GEAR_TO_OPEN_CHEST)
                 {
                     basicStateNumerical++;
                 }
