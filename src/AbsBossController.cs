@@ -53,7 +53,7 @@ public class AbsBossController : AbsEnemyController
     /// </summary>
     public override void InitData()
     {
-        int indexBoss = (int)DataConfigInGame.HASH_ID_ENEMY_TO_FILE_CONFIG[id];
+        int indexBoss = DataConfigInGame.HASH_ID_ENEMY_TO_FILE_CONFIG[id];
         dataEnemy = sceneController.dataResource.listDataBoss[indexBoss];
         DataBossState[] listDataBossMove = sceneController.dataResource.listDataBossMove;
         dataBossMove = listDataBossMove != null && indexBoss < listDataBossMove.Length ? listDataBossMove[indexBoss] : null;

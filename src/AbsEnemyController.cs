@@ -143,7 +143,7 @@ public class AbsEnemyController : MonoBehaviour, IHealth
 
     public virtual void InitData()
     {
-        int hashIDEnemy = (int)DataConfigInGame.HASH_ID_ENEMY_TO_FILE_CONFIG[id];
+        int hashIDEnemy = DataConfigInGame.HASH_ID_ENEMY_TO_FILE_CONFIG[id];
         dataEnemy = sceneController.dataResource.listDataEnemies[hashIDEnemy];
         infoParameter.Init(this, dataEnemy);
     }

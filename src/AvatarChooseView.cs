@@ -52,7 +52,7 @@ public class AvatarChooseView : MonoBehaviour
 
         for (int i = 0; i < amountAvatar; i++)
         {
-            AvatarButtonChoose avatarTemp = Instantiate(avatarElement) as AvatarButtonChoose;
+            AvatarButtonChoose avatarTemp = Instantiate(avatarElement);
             avatarTemp.InitConstant(i, DataController.instance.dataResource.GetAvatarRival(i), controller);
             avatarTemp.recTransf.sizeDelta = new Vector2(widthElementNeed, sizeAvatarHeight);
             // NumberPanelNeeded(i + 1) - 1 is the row that holds avatar i. With rows of 4 and 3,

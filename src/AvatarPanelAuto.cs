@@ -18,7 +18,7 @@ public class AvatarPanelAuto : MonoBehaviour {
         for (int i = 0; i < amountElement; i++)
         {
             
-            RectTransform itemTransform = Instantiate(transfAvatar) as RectTransform;
+            RectTransform itemTransform = Instantiate(transfAvatar);
             itemTransform.sizeDelta = new Vector2(sizeWidth, sizeHeight);
             itemTransform.gameObject.SetActive(true);
             itemTransform.SetParent(transform, false);
