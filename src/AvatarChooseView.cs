@@ -95,8 +95,7 @@ public class AvatarChooseView : MonoBehaviour
         int amountSection = lenghtAvatar / maxElement;
         int remainderPanel = lenghtAvatar % maxElement;
         int indexPanel = (remainderPanel != 0) ? ((remainderPanel > longRow) ? 2 : 1) : 0;
-        int result = amountSection * 2 + indexPanel;
-        return result;
+        return amountSection * 2 + indexPanel;
     }
 
     public void SetStateOKButton(bool isInteractable)

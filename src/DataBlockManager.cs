@@ -15,9 +15,8 @@ public class DataBlockManager
     public void Init(ScenePlayController scenePlayController)
     {
         this.multiDistance = 1;
-        EventGamePlayManager tempEvent = scenePlayController.evenGamePlayManager;
         // Each freeze event multiplies the factor further, so two calls with 0.5 leave it at 0.25.
-        tempEvent.OnDroneFreezeChangeSpeed += ChangeMultiDistance;
+        scenePlayController.evenGamePlayManager.OnDroneFreezeChangeSpeed += ChangeMultiDistance;
     }
     public void SetDataBlock(DataBlock dataBlock)
     {

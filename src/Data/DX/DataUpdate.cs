@@ -116,8 +116,7 @@ namespace Data.DX
         protected override void OnAfterDeserialize()
         {
             if (dataUpdates == null) return;
-            var dictionary = new Dictionary<IndexGunSet, List<DataUpdate>>(dataUpdates, new GunSetEnumComparer());
-            dataUpdates = dictionary;
+            dataUpdates = new Dictionary<IndexGunSet, List<DataUpdate>>(dataUpdates, new GunSetEnumComparer());
         }
     }
 }
