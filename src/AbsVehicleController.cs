@@ -442,13 +442,13 @@ public class AbsVehicleController : MonoBehaviour, IHealth
         {
             return;
         }
-        AbsEnemyController stat = other.GetComponent<AbsEnemyController>();
+        AbsEnemyController enemy = other.GetComponent<AbsEnemyController>();
         // A normal crash costs crash damage and destroys the enemy without an item drop and shakes
         // the camera; a crash while boosting destroys it and may spawn an item.
         if (!stateParameterShip.isBoosting)
         {
-            HP(stat.infoParameter.crashDamage);
-            stat.HP(20000, false);
+            HP(enemy.infoParameter.crashDamage);
+            enemy.HP(20000, false);
 
 
             //  Shaking Effect
@@ -457,7 +457,7 @@ public class AbsVehicleController : MonoBehaviour, IHealth
         }
         else
         {
-            stat.HP(20000, true);
+            enemy.HP(20000, true);
         }
         scenePlayController.evenGamePlayManager.UpdateJobData(TypeMission.USE_ENEMY);
     }
