@@ -53,12 +53,12 @@ public class CloudManager : AbsBonus {
 		}
 	}
 
-	public void ZoomIn(float scaleFrom, float scaleTo, float duration) {
-		StartCoroutine(I_ZoomIn(scaleFrom, scaleTo, duration));
+	public void ZoomIn(float zFrom, float zTo, float duration) {
+		StartCoroutine(I_ZoomIn(zFrom, zTo, duration));
 	}
 
-	public void ZoomOut(float scaleFrom, float scaleTo, float duration) {
-		StartCoroutine(I_ZoomOut(scaleFrom, scaleTo, duration));
+	public void ZoomOut(float zFrom, float zTo, float duration) {
+		StartCoroutine(I_ZoomOut(zFrom, zTo, duration));
 	}
 
 	public virtual IEnumerator I_ZoomIn(float zFrom, float zTo, float duration) {
