@@ -4,7 +4,7 @@ public class BackgroundShipDemo : MonoBehaviour {
 
     [SerializeField]
     protected float speedBg;
-    protected Material mainTexture;
+    protected Material materialBg;
     protected Renderer renderBg;
     protected Vector2 cacheDistance = Vector2.zero;
     // Use this for initialization
@@ -22,7 +22,7 @@ public class BackgroundShipDemo : MonoBehaviour {
         // The texture is picked by the zone's integer value, so listBgItem needs an entry for
         // every zone.
         renderBg.material.mainTexture = DataController.instance.dataResource.listBgItem[(int)zone];
-        mainTexture = renderBg.material;
+        materialBg = renderBg.material;
 
     }
     
@@ -32,6 +32,6 @@ public class BackgroundShipDemo : MonoBehaviour {
         // rate.
         cacheDistance.y += speedBg;
 
-        mainTexture.mainTextureOffset = cacheDistance;
+        materialBg.mainTextureOffset = cacheDistance;
     }
 }
