@@ -115,15 +115,15 @@ public class AbsItemInGame : MonoBehaviour
         speedMove = 0.7f;
         // The lane index picks the horizontal scatter; outer lanes mostly push items back toward
         // the middle.
-        switch (scenePlayController.detechWhereCol.DetectWhereLane(mTrans.position.x))
+        switch ((Lane)scenePlayController.detechWhereCol.DetectWhereLane(mTrans.position.x))
         {
-            case 0:
+            case Lane.LANE_1:
                 v3DirectionMove.x = UnityEngine.Random.Range(0, 2) != 0 ? UnityEngine.Random.Range(1f, 1f) : UnityEngine.Random.Range(-3, -5);
                 break;
-            case 1:
+            case Lane.LANE_2:
                 v3DirectionMove.x = UnityEngine.Random.Range(0, 2) != 0 ? UnityEngine.Random.Range(1f, 1f) : UnityEngine.Random.Range(-4, -6);
                 break;
-            case 2:
+            case Lane.LANE_3:
                 int random = UnityEngine.Random.Range(0, 3);
                 if (random == 0)
                 {
@@ -138,10 +138,10 @@ public class AbsItemInGame : MonoBehaviour
                     v3DirectionMove.x = UnityEngine.Random.Range(1f, 1f);
                 }
                 break;
-            case 3:
+            case Lane.LANE_4:
                 v3DirectionMove.x = UnityEngine.Random.Range(0, 2) != 0 ? UnityEngine.Random.Range(1f, -1f) : UnityEngine.Random.Range(4, 6);
                 break;
-            case 4:
+            case Lane.LANE_5:
                 v3DirectionMove.x = UnityEngine.Random.Range(0, 2) != 0 ? UnityEngine.Random.Range(-1f, -1f) : UnityEngine.Random.Range(3, 5);
                 break;
         }
