@@ -76,9 +76,9 @@ public class SpawnRockVolcano : MonoBehaviour, ISpawnDecorate
 
     public virtual void Spawn()
     {
-        // Pool ids 19 to 24 inclusive, because the int max is excluded and so 1 is added.
-        int startRange = 19;
-        int endRange = 24;
+        // Pool ids ROCK_1 to ROCK_6 inclusive, because the int max is excluded and so 1 is added.
+        int startRange = (int)IdObjIngame.ROCK_1;
+        int endRange = (int)IdObjIngame.ROCK_6;
 
         int randId = Random.Range(startRange, endRange + 1);
 
@@ -94,7 +94,7 @@ public class SpawnRockVolcano : MonoBehaviour, ISpawnDecorate
     public virtual void SpawnFx()
     {
         this.fxRock =
-            this.scenePlayController.poolManager.SpawnGameObj(18);
+            this.scenePlayController.poolManager.SpawnGameObj((int)IdObjIngame.FX_VOLCANO);
         scenePlayController.listObjectController.Add(this.fxRock.GetComponent<AbsObjectController>());
         fxRock.GetComponent<FXFever2>().Init(this.mTransfSpawnRock.position);
         this.fxRock.SetActive(true);

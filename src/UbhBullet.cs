@@ -128,7 +128,7 @@ public class UbhBullet : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the pooled hit effect (pool key 2) where the bullet is.
+    /// Shows the pooled hit effect (pool key FIRE_COLLIDER) where the bullet is.
     /// </summary>
     protected void EffectCollider(Collider2D other)
     {
@@ -138,7 +138,7 @@ public class UbhBullet : MonoBehaviour
             return;
         }
 
-        GameObject effect = scene.poolManager.SpawnGameObj(2);
+        GameObject effect = scene.poolManager.SpawnGameObj((int)IdObjIngame.FIRE_COLLIDER);
         if (effect == null)
         {
             return;

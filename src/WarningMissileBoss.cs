@@ -49,7 +49,7 @@ public class WarningMissileBoss : AbsObjectController {
     IEnumerator IExplosionRocket(float timeDelay) {
         yield return CoroutineUtil.WaitForRealSeconds(timeDelay);
 
-        GameObject effectExplode = scenePlayController.poolManager.SpawnGameObj(11);
+        GameObject effectExplode = scenePlayController.poolManager.SpawnGameObj((int)IdObjIngame.EXPLOSION_ROCKET_BOSS);
         // Registered in listObjectController along with the other scene objects.
         scenePlayController.listObjectController.Add(effectExplode.GetComponent<AbsObjectController>());
 
