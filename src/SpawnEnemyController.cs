@@ -201,10 +201,10 @@ public class SpawnEnemyController : MonoBehaviour
 
         //Spawn Enemy
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < LaneRacingController.NUMBER_LANE; i++)
         {
-            int idx = this.indexRowSpawnCurrent * 5 + i;
-            if (dataBlockManager.matrixEnemy[idx] != 0 && (dataBlockManager.matrixEnemy[idx] != 9 || DataController.instance.GetAmountNeededMissionCollection() != -1))
+            int idx = this.indexRowSpawnCurrent * LaneRacingController.NUMBER_LANE + i;
+            if (dataBlockManager.matrixEnemy[idx] != 0 && (dataBlockManager.matrixEnemy[idx] != (int)IdEnemy.ENEMY_MISSION || DataController.instance.GetAmountNeededMissionCollection() != -1))
             {
                 Vector3 posSpawn = laneRacingController.GetPosLane(i);
                 bool checkCanRamdomPosition = this.dataBlockManager.CheckCanRamdomPosition(indexRowSpawnCurrent,
@@ -223,11 +223,11 @@ public class SpawnEnemyController : MonoBehaviour
                 {
                     RivalData rivalData = listRivalCanAppear[0];
                     listRivalCanAppear.RemoveAt(0);
-                    enemy = SpawnRival(13, posSpawn, rivalData);
+                    enemy = SpawnRival((int)IdEnemy.RIVAL, posSpawn, rivalData);
                 }
                 else if (changeRivalToXp && checkCanChangeEnemy)
                 {
-                    enemy = SpawnXP_Rival(13, posSpawn, dataRivalChangeToXp);
+                    enemy = SpawnXP_Rival((int)IdEnemy.RIVAL, posSpawn, dataRivalChangeToXp);
                     changeRivalToXp = false;
                 }
                 else
@@ -289,23 +289,24 @@ public class SpawnEnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Ids 1, 7, 8 and 13 have their own spawners; any other id comes from the pool manager.
+    /// ENEMY_NORMAL, ENEMY_TRAP1, ENEMY_TRAP2 and RIVAL have their own spawners; any other id comes
+    /// from the pool manager.
     /// </summary>
     public AbsEnemyController SpawnEnemy(int id, Vector3 posStart)
     {
         AbsEnemyController enemy;
         switch (id)
         {
-            case 1:
+            case (int)IdEnemy.ENEMY_NORMAL:
                 enemy = normalSpawner.Spawn();
                 break;
-            case 7:
+            case (int)IdEnemy.ENEMY_TRAP1:
                 enemy = trap1Spawner.Spawn();
                 break;
-            case 8:
+            case (int)IdEnemy.ENEMY_TRAP2:
                 enemy = trap2Spawner.Spawn();
                 break;
-            case 13:
+            case (int)IdEnemy.RIVAL:
                 enemy = rivalSpawner.Spawn();
                 break;
             default:
@@ -391,10 +392,10 @@ public class SpawnEnemyController : MonoBehaviour
     IEnumerator I_SpawnBoss()
     {
         this.spawnedBoss = true;
-        // The boss waits, checking every second, until there is no bonus level, no item of type 10
-        // and no fever.
+        // The boss waits, checking every second, until there is no bonus level, no fever item and
+        // no fever.
         while (this.spawningRival ||
-               this.scenePlayController.itemController.GetNumberItemCurrent(10) != 0
+               this.scenePlayController.itemController.GetNumberItemCurrent((int)IdItemInGame.FEVER) != 0
                || this.scenePlayController.shipController.stateParameterShip.isFever1 ||
                this.scenePlayController.shipController.stateParameterShip.isFever2)
         {
