@@ -88,7 +88,7 @@ public class SpawnEnemyController : MonoBehaviour
         int indexTypeVehicle = DataConfig.HASH_ID_VEHICLE[idVehicle];
 
         if (MainMenuTutorialManager.IsFirstTimeTutorial &&
-            MainMenuTutorialManager.TutorialProcess == 1)
+            MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
             // The first tutorial step uses a fixed boss pattern instead of the player's current
             // level pattern.

@@ -198,7 +198,7 @@ public class UIScenePlayView : SerializedMonoBehaviour
         Time.timeScale = 0.12f;
         // In the first tutorial pass, dying after meeting the boss skips the continue panel and
         // ends the session.
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1 &&
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY &&
             ResultCollection.Instance.meetBoss)
         {
             GetComponent<ScoreGame>().OnGameSummary();
@@ -271,7 +271,7 @@ public class UIScenePlayView : SerializedMonoBehaviour
         int timeSession = Utils.RoundTimeSession(timeSesssion);
         dataController.UserProfile.UpdateSessionTimeLatest(timeSession);
 
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
             DataController.instance.UserProfile.RemoveDataFake();
         }

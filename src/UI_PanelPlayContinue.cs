@@ -115,7 +115,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
 
 
         // In the first tutorial step a free continue replaces the gem button.
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
             btn_Free.gameObject.SetActive(true);
             btnPlayContinue.gameObject.SetActive(false);
@@ -243,7 +243,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
         }
         // If the countdown runs out in the first tutorial, play continues for free; otherwise the
         // game ends.
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
             OnFinishedWathVideoAds();
         }
@@ -312,7 +312,7 @@ public class UI_PanelPlayContinue : MonoBehaviour
     {
         // The first tutorial step never allows game over; ending the panel continues the game
         // instead.
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1)
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
             OnFinishedWathVideoAds();
             return;

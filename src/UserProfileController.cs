@@ -1161,7 +1161,7 @@ public class UserProfileController : MonoBehaviour
 
         // When the tutorial is on its first step with no pending result, the tutorial data is
         // dropped and real data is used.
-        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == 1 && !ResultCollection.Instance.isHasResult)
+        if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY && !ResultCollection.Instance.isHasResult)
         {
             RemoveDataFake();
         }
