@@ -398,26 +398,26 @@ public class UserProfileController : MonoBehaviour
             // The drone gifts map to fixed drone ids, and these ids are not in order. Each gift
             // unlocks its drone, or raises its rank by one if it is already owned.
             case TypeGift.DRONE_1:
-                UpdateDrone(50);
+                UpdateDrone((int)IdDrone.DRONE_NORMAL);
                 break;
 
             case TypeGift.DRONE_2:
-                UpdateDrone(51);
+                UpdateDrone((int)IdDrone.DRONE_REPAIR);
                 break;
 
             case TypeGift.DRONE_3:
-                UpdateDrone(52);
+                UpdateDrone((int)IdDrone.DRONE_HOMING);
                 break;
 
             case TypeGift.DRONE_4:
-                UpdateDrone(60);
+                UpdateDrone((int)IdDrone.DRONE_SHIELD);
                 break;
 
             case TypeGift.DRONE_5:
-                UpdateDrone(54);
+                UpdateDrone((int)IdDrone.DRONE_LAZER);
                 break;
             case TypeGift.DRONE_6:
-                UpdateDrone(59);
+                UpdateDrone((int)IdDrone.DRONE_SAW);
                 break;
 
             case TypeGift.X2_COIN:
@@ -589,7 +589,7 @@ public class UserProfileController : MonoBehaviour
 
     public void UpdateBoughtTimeVoyager()
     {
-        int droneId = 55;
+        int droneId = (int)IdDrone.DRONE_FREEZE;
         // The pack grants three ranks in total. If the drone is new, unlocking it uses one of
         // them, so the unlock plus two more ranks follows, capped by UpdateRankDrone.
         int amountRank = 3;
@@ -1204,7 +1204,7 @@ public class UserProfileController : MonoBehaviour
 
         //Fuel
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.FUEL, 6);
-        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.MAX_FUEL, 5);
+        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.MAX_FUEL, DataConfig.START_MAX_FUEL);
 
         //Job
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.INDEX_JOB_ONE, 1);
@@ -1224,10 +1224,10 @@ public class UserProfileController : MonoBehaviour
         PlayerPrefManager.SetDataUserSimpleString(USER_DATA_SIMPLE.NAME, "ROOKIE");
 
         //Car
-        PlayerPrefManager.SetQuantityVehicle(10, 1);
+        PlayerPrefManager.SetQuantityVehicle((int)IdVehicle.VEHICLE1, 1);
 
-        PlayerPrefManager.SetUnlockStateSkin(10, 0);
-        PlayerPrefManager.SetCurrentSkin(10, 0);
+        PlayerPrefManager.SetUnlockStateSkin((int)IdVehicle.VEHICLE1, 0);
+        PlayerPrefManager.SetCurrentSkin((int)IdVehicle.VEHICLE1, 0);
 
         for (int i = 0; i < DataController.dataInput.listDataGunSet.Count; i++)
         {
@@ -1238,13 +1238,13 @@ public class UserProfileController : MonoBehaviour
             }
         }
 
-        PlayerPrefManager.SetQuantityPickUp(105, 1);
-        PlayerPrefManager.SetQuantityPickUp(104, 1);
-        PlayerPrefManager.SetQuantityPickUp(103, 1);
-        PlayerPrefManager.SetQuantityPickUp(101, 1);
-        PlayerPrefManager.SetQuantityPickUp(100, 1);
-        // Pickup 102 is written with a quantity of 0, so it is not owned.
-        PlayerPrefManager.SetQuantityPickUp(102, 0);
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.DAMAGE, 1);
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.HEALTH_PACK, 1);
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.MAGNETIC_FIELD, 1);
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.NITRO, 1);
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.REP_BOOST, 1);
+        // Pickup FEVER_1 is written with a quantity of 0, so it is not owned.
+        PlayerPrefManager.SetQuantityPickUp((int)IdPickUp.FEVER_1, 0);
 
         //Mission
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION, -1);
@@ -1384,7 +1384,7 @@ public class UserProfileController : MonoBehaviour
 
     private void CheckMission()
     {
-        if (dataPlayer.level >= 22 && !dataPlayer.isActiveMission)
+        if (dataPlayer.level >= DataConfig.LEVEL_START_MISSION && !dataPlayer.isActiveMission)
         {
             UpdateActiveMission();
         }
