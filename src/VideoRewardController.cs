@@ -18,7 +18,7 @@ public class VideoRewardController : MonoBehaviour {
                 long temp = Convert.ToInt64(PlayerPrefs.GetString(LAST_TIME_RESET_VIDEO_REWARD));
                 return DateTime.FromBinary(temp);
             } else
-                return UnbiasedTime.Instance.Now.AddHours(-36);
+                return UnbiasedTime.Instance.Now.AddHours(-DataConfig.HOUR_TO_RESET_SESSION_VIDEO_REWARD);
         }
         set {
             PlayerPrefs.SetString(LAST_TIME_RESET_VIDEO_REWARD, value.ToBinary().ToString());
@@ -66,13 +66,13 @@ public class VideoRewardController : MonoBehaviour {
     /// </summary>
     public bool CanBonusOffer4()
     {
-        return PlayerPrefManager.DayNearestOutGame.AddHours(48).Ticks -  UnbiasedTime.Instance.Now.Ticks < 0;
+        return PlayerPrefManager.DayNearestOutGame.AddHours(DataConfig.HOUR_TO_BONUS_OFFER_4).Ticks -  UnbiasedTime.Instance.Now.Ticks < 0;
     }
 
     public void ResetCounter() {
         // Due when 36 hours or more have passed. With the default getter value, 36 - 36 = 0, which
         // counts as due.
-        bool resetNow = LastTimeResetVideoReward.AddHours(36).Ticks - UnbiasedTime.Instance.Now.Ticks <= 0;
+        bool resetNow = LastTimeResetVideoReward.AddHours(DataConfig.HOUR_TO_RESET_SESSION_VIDEO_REWARD).Ticks - UnbiasedTime.Instance.Now.Ticks <= 0;
         if (resetNow) {
             List<DataVideoReward> listDataVideoReward = DataController.instance.dataInput.listDataReward;
             for (int i = 0; i < listDataVideoReward.Count; i++) {

@@ -47,7 +47,7 @@ public class WatchVideoDailyController : AbsExtraScreenController
         SetupTimeWatch();
 
         // The cast to float comes before dividing by 5, so 3 videos gives 0.6 instead of 0.
-        watchVideoDailyView.SetStateComplete((float) dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday / 5);
+        watchVideoDailyView.SetStateComplete((float) dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday / DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY);
         watchVideoDailyView.SetStateWatchVideo(UISceneMenuController.instance.watchVideoDailyManager.GetStateAllowShow);
 
         watchVideoDailyView.SetStateRewardShow(UISceneMenuController.instance.watchVideoDailyManager.IsChestOpenned);
@@ -87,7 +87,7 @@ public class WatchVideoDailyController : AbsExtraScreenController
         // watched shows 3.
         watchVideoDailyView.SetDecription(
             !UISceneMenuController.instance.watchVideoDailyManager.GetStateAllowShow
-            ? string.Format(Localization.Get(KeyLocalizationConfig.video_reward_watch_box_chest.ToString()), 5 - dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday)
+            ? string.Format(Localization.Get(KeyLocalizationConfig.video_reward_watch_box_chest.ToString()), DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY - dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday)
             : data.adDescription);
 
         WatchBoxData dataWatchBox = dataController.dataInput.listWatchBoxData[dataController.UserProfile.dataPlayer.currentIndexDataWatchBox];
@@ -104,7 +104,7 @@ public class WatchVideoDailyController : AbsExtraScreenController
 
     private void SetupTimeWatch()
     {
-        string temp = string.Format("{0}/{1}", dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday, 5);
+        string temp = string.Format("{0}/{1}", dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday, DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY);
         watchVideoDailyView.SetTimeWatch(temp);
     }
 
@@ -174,7 +174,7 @@ public class WatchVideoDailyController : AbsExtraScreenController
         UISceneMenuController.instance.watchVideoDailyManager.OnWatchVideoRewardDone();
         watchVideoDailyView.SetStateWatchVideo(false);
 
-        watchVideoDailyView.SetStateComplete((float) dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday / 5);
+        watchVideoDailyView.SetStateComplete((float) dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday / DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY);
 
         SetupTimeWatch();
 
@@ -183,7 +183,7 @@ public class WatchVideoDailyController : AbsExtraScreenController
 
     private void CheckOpenChest()
     {
-        if (dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday >= 5)
+        if (dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday >= DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY)
         {
             watchVideoDailyView.OpenChestAnim();
             // Invoked by method name, so renaming SetOpenChest silently breaks the chest.

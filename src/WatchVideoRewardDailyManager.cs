@@ -20,11 +20,11 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
     {
         dataController = DataController.instance;
         GetDailyDataRandom();
-        counterObj = CounterRegen.CreateACounter(KEY_WATCH_VIDEO_DAILY_COUNTER, new TimeSpan(0, 30, 0), SetVideoRewardAvailable, null);
+        counterObj = CounterRegen.CreateACounter(KEY_WATCH_VIDEO_DAILY_COUNTER, new TimeSpan(0, DataConfig.MINUTES_WAIT_WATCH_VIDEO_REWARD, 0), SetVideoRewardAvailable, null);
 
         if (IsChestOpenned)
         {
-            counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(20, 00, 00), OnCountDownChestDone, null);
+            counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(DataConfig.TIME_COUTDOWN_CHEST_REWARD, 00, 00), OnCountDownChestDone, null);
         }
     }
 
@@ -80,7 +80,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
         get
         {
             // Also requires fewer than 5 videos watched today.
-            return !IsChestOpenned && IsAvailableWatchVideo && dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday < 5;
+            return !IsChestOpenned && IsAvailableWatchVideo && dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday < DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY;
         }
     }
 
@@ -89,7 +89,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
         IsChestOpenned = true;
         if(counterNewChest == null)
         {
-            counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(20, 00, 00), OnCountDownChestDone, null);
+            counterNewChest = CounterRegen.CreateACounter(KEY_COUNT_DOWN_OPEN_CHEST, new TimeSpan(DataConfig.TIME_COUTDOWN_CHEST_REWARD, 00, 00), OnCountDownChestDone, null);
         }
         counterNewChest.ResetTimeSpan();
         EventMainMenuManager.instance.OnDailyRewardStateChange();
