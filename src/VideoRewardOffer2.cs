@@ -5,6 +5,6 @@ public class VideoRewardOffer2 : DataVideoReward {
     /// Needs player level 2 or higher, on top of the base check.
     /// </summary>
     public override bool CanShow() {
-        return base.CanShow() && DataController.instance.UserProfile.dataPlayer.level > 1;
+        return base.CanShow() && DataController.instance.UserProfile.dataPlayer.level > LEVEL_EXP_CAN_SHOW;
     }
 }
