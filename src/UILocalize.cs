@@ -29,21 +29,21 @@ public class UILocalize : LocalizeBehaviour
             if (!string.IsNullOrEmpty(value))
             {
                 ILayoutElement component = GetComponent<ILayoutElement>();
-                UnityEngine.UI.Text component2 = component as UnityEngine.UI.Text;
+                UnityEngine.UI.Text label = component as UnityEngine.UI.Text;
                 Image image = component as Image;
 				TextMeshProUGUI textMeshProUGUI = component as TextMeshProUGUI;
-                if (component2 != null)
+                if (label != null)
                 {
-                    InputField inputField = component2.GetComponentInParent<InputField>();
+                    InputField inputField = label.GetComponentInParent<InputField>();
                     // A Text that is the display component of a parent InputField is set through
                     // the field, so the field's own text stays in step with it.
-                    if (inputField != null && inputField.textComponent == component2)
+                    if (inputField != null && inputField.textComponent == label)
                     {
                         inputField.text = value;
                     }
                     else
                     {
-                        component2.text = value;
+                        label.text = value;
                     }
                 }
                 else if (!(image != null) && textMeshProUGUI != null)
