@@ -289,10 +289,10 @@ public class UIScenePlayView : SerializedMonoBehaviour
             return;
         }
         
-        var indexBoss = rivalSpawn.GetRivalNext(score);
+        var indexRivalNext = rivalSpawn.GetRivalNext(score);
         // -1 means no further rival. An unchanged index returns early so the same target is not
         // spawned or redrawn on every score change.
-        if (indexBoss == -1 || indexRivalcurrent == indexBoss)
+        if (indexRivalNext == -1 || indexRivalcurrent == indexRivalNext)
         {
             return;
         }
@@ -307,7 +307,7 @@ public class UIScenePlayView : SerializedMonoBehaviour
             scenePlayController.evenGamePlayManager.RivalSpanw(rivalDataNext);
         }
 
-        indexRivalcurrent = indexBoss;
+        indexRivalcurrent = indexRivalNext;
         rivalDataNext = rivalSpawn.GetRival(indexRivalcurrent);
         var scoreCalc = rivalDataNext.Score - score;
         if (scoreCalc <= 0) scoreCalc = 0;
