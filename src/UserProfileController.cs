@@ -481,11 +481,11 @@ public class UserProfileController : MonoBehaviour
     /// <summary>
     /// Adds to the current mission level; it does not set it.
     /// </summary>
-    public void UpdateLevelCurrentMission(int newLevel)
+    public void UpdateLevelCurrentMission(int levelBonus)
     {
         int level = dataPlayer.currentMissionLevel;
 
-        level += newLevel;
+        level += levelBonus;
         dataPlayer.currentMissionLevel = level;
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL, level);
     }
@@ -499,9 +499,9 @@ public class UserProfileController : MonoBehaviour
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL, level);
     }
 
-    public void UpdateCurrentMissionAmount(int newAmount)
+    public void UpdateCurrentMissionAmount(int amountBonus)
     {
-        dataPlayer.currentMissionAmountCollection += newAmount;
+        dataPlayer.currentMissionAmountCollection += amountBonus;
         PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL_AMOUNT_COLLECTED, dataPlayer.currentMissionAmountCollection);
     }
 
@@ -876,8 +876,8 @@ public class UserProfileController : MonoBehaviour
         {
             if (dataPlayer.listDroneInventory[i].id == id)
             {
-                DroneInventory temp = dataPlayer.listDroneInventory[i];
-                int rank = temp.rankMax;
+                DroneInventory droneInventory = dataPlayer.listDroneInventory[i];
+                int rank = droneInventory.rankMax;
                 rank += rankBonus;
                 int hashID = DataConfig.HASH_ID_DRONE[id];
                 int maxRankData = DataController.dataInput.listDataDrone[hashID].maxRank;
@@ -885,7 +885,7 @@ public class UserProfileController : MonoBehaviour
                 {
                     rank = maxRankData;
                 }
-                temp.rankMax = rank;
+                droneInventory.rankMax = rank;
                 PlayerPrefManager.SetRankDrone(id, rank);
                 break;
             }
@@ -1397,11 +1397,11 @@ public class UserProfileController : MonoBehaviour
 
     private void VersionCode14()
     {
-        // The variable is true when the mission is NOT active, so a save with no active mission
-        // keeps its values, and an active mission is reset to mission 0.
-        bool isActiveMission = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.IS_ACTIVE_MISSION, 0) == 0;
+        // A save with no active mission keeps its values, and an active mission is reset to
+        // mission 0.
+        bool isMissionInactive = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.IS_ACTIVE_MISSION, 0) == 0;
 
-        if (isActiveMission)
+        if (isMissionInactive)
         {
             return;
         }
