@@ -74,11 +74,11 @@ public class WatchVideoDailyController : AbsExtraScreenController
         int level = dataController.UserProfile.dataPlayer.level;
         valueRewards = new int[numberElement];
         int i = 0;
-        foreach (var value in data.reward)
+        foreach (var item in data.reward)
         {
             // Example: a base value of 100 with a factor of 1.5 for the player's level gives 150.
-            valueRewards[i] = (int) (value.Value * data.GetFactorReward(value.Key, level));
-            watchVideoDailyView.SetIcon(i, dataController.dataResource.listIconReward[(int) value.Key]);
+            valueRewards[i] = (int) (item.Value * data.GetFactorReward(item.Key, level));
+            watchVideoDailyView.SetIcon(i, dataController.dataResource.listIconReward[(int) item.Key]);
             watchVideoDailyView.SetValue(i, valueRewards[i]);
             i++;
         }
@@ -104,8 +104,8 @@ public class WatchVideoDailyController : AbsExtraScreenController
 
     private void SetupTimeWatch()
     {
-        string temp = string.Format("{0}/{1}", dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday, DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY);
-        watchVideoDailyView.SetTimeWatch(temp);
+        string timeWatch = string.Format("{0}/{1}", dataController.UserProfile.dataPlayer.timeWatchVideoDailyToday, DataConfig.LIMIT_TIME_WATCH_DAILY_VIDEO_PER_DAY);
+        watchVideoDailyView.SetTimeWatch(timeWatch);
     }
 
     public void OnClickWatchVideo()
@@ -116,8 +116,8 @@ public class WatchVideoDailyController : AbsExtraScreenController
     private void ShowCountDown(TimeSpan spaner)
     {
         // Hours come from TotalHours, so spans over a day show as 25:00:00 instead of wrapping.
-        string temp = string.Format("{0:00}:{1:00}:{2:00}", (int) spaner.TotalHours, spaner.Minutes, spaner.Seconds);
-        watchVideoDailyView.SetTimeCounter(temp);
+        string timeCounter = string.Format("{0:00}:{1:00}:{2:00}", (int) spaner.TotalHours, spaner.Minutes, spaner.Seconds);
+        watchVideoDailyView.SetTimeCounter(timeCounter);
     }
 
     private void OnWatchVideoFinished(EventInfo eventInfo)
@@ -156,13 +156,13 @@ public class WatchVideoDailyController : AbsExtraScreenController
     private void OnWatchVideoDone()
     {
         int i = 0;
-        foreach (var value in data.reward)
+        foreach (var item in data.reward)
         {
             // Pays the amounts computed in SetUpReward, so SetUpReward must have run after data
             // was last loaded.
-            dataController.UserProfile.UpdateReward(value.Key, valueRewards[i]);
-            dataController.SpawnCurrency(dataController.dataResource.listIconReward[(int) value.Key], dataController.dataResource.listFxIconReward[(int) value.Key],
-                watchVideoDailyView.GetTransform(i).position, EventGlobalManager.Instance.OnGetRewardTransform(value.Key).position);
+            dataController.UserProfile.UpdateReward(item.Key, valueRewards[i]);
+            dataController.SpawnCurrency(dataController.dataResource.listIconReward[(int) item.Key], dataController.dataResource.listFxIconReward[(int) item.Key],
+                watchVideoDailyView.GetTransform(i).position, EventGlobalManager.Instance.OnGetRewardTransform(item.Key).position);
 
             i++;
         }
