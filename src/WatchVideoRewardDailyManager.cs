@@ -11,7 +11,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
     const string KEY_COUNT_DOWN_OPEN_CHEST = "KEY_COUNT_DOWN_OPEN_CHEST";
     const string KEY_IS_CHEST_OPENNED = "KEY_IS_CHEST_OPENNED";
     const string KEY_GET_STATE_AVAIALBLE_VIDEO_DAILY = "KEY_GET_STATE_AVAIALBLE_VIDEO_DAILY";
-    CounterRegen counterObj;
+    CounterRegen counterWatchVideo;
     CounterRegen counterNewChest;
 
     DataController dataController;
@@ -20,7 +20,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
     {
         dataController = DataController.instance;
         GetDailyDataRandom();
-        counterObj = CounterRegen.CreateACounter(KEY_WATCH_VIDEO_DAILY_COUNTER, new TimeSpan(0, DataConfig.MINUTES_WAIT_WATCH_VIDEO_REWARD, 0), SetVideoRewardAvailable, null);
+        counterWatchVideo = CounterRegen.CreateACounter(KEY_WATCH_VIDEO_DAILY_COUNTER, new TimeSpan(0, DataConfig.MINUTES_WAIT_WATCH_VIDEO_REWARD, 0), SetVideoRewardAvailable, null);
 
         if (IsChestOpenned)
         {
@@ -71,7 +71,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
         // after InitConstant found the chest open or SetOpennedChest ran.
         if(!IsAvailableWatchVideo || IsChestOpenned)
         {
-            ShowCounter(IsChestOpenned ? counterNewChest.DeltaTimeSpan() : counterObj.DeltaTimeSpan());
+            ShowCounter(IsChestOpenned ? counterNewChest.DeltaTimeSpan() : counterWatchVideo.DeltaTimeSpan());
         }
     }
 
@@ -119,7 +119,7 @@ public class WatchVideoRewardDailyManager : MonoBehaviour
     public void OnWatchVideoRewardDone()
     {
         IsAvailableWatchVideo = false;
-        counterObj.ResetTimeSpan();
+        counterWatchVideo.ResetTimeSpan();
         EventMainMenuManager.instance.OnDailyRewardStateChange();
         // The reward is rerolled last, after the cooldown restarts, so the next view shows new
         // data.
