@@ -22,9 +22,7 @@ public class SimpleDataUIShowNormal : SimpleDataUIShow
 
         if (txtShowValue != null)
         {
-            var currentValue = Utils.RoundBigNumber(dataController.UserProfile.GetQuantitySimpleData(typeShow));
-
-            txtShowValue.text = currentValue;
+            txtShowValue.text = Utils.RoundBigNumber(dataController.UserProfile.GetQuantitySimpleData(typeShow));
         }
     }
 }

@@ -480,8 +480,7 @@ public class UISceneMenuController : MonoBehaviour
     {
         // Only the Minutes and Seconds parts are shown, so hours are dropped: 1h05m30s shows as
         // "5m30s".
-        string text = string.Format(timeFormat, countdownTime.Minutes, countdownTime.Seconds);
-        txtCounterTime.text = text;
+        txtCounterTime.text = string.Format(timeFormat, countdownTime.Minutes, countdownTime.Seconds);
     }
 
     public void SetStateShowCounterEnergy(bool isShow)

@@ -268,8 +268,7 @@ public class UIScenePlayView : SerializedMonoBehaviour
         Time.timeScale = 1;
 
         ResultCollection.Instance.isHasResult = true;
-        int timeSession = Utils.RoundTimeSession(timeSesssion);
-        dataController.UserProfile.UpdateSessionTimeLatest(timeSession);
+        dataController.UserProfile.UpdateSessionTimeLatest(Utils.RoundTimeSession(timeSesssion));
 
         if (MainMenuTutorialManager.IsFirstTimeTutorial && MainMenuTutorialManager.TutorialProcess == (int)MainMenuTutorialManager.MainMenuTutorialProcess.FAKE_PRE_GAME_PLAY)
         {
@@ -353,7 +352,6 @@ public class UIScenePlayView : SerializedMonoBehaviour
     {
         // Odin fills listNotify during deserialization, so it is rebuilt here with
         // IdNotifyInGameEnumComparer as the key comparer for the lookups in UpdateEachSecond.
-        var dict = new Dictionary<IdNotifyInGame, AbsController>(listNotify, new IdNotifyInGameEnumComparer());
-        listNotify = dict;
+        listNotify = new Dictionary<IdNotifyInGame, AbsController>(listNotify, new IdNotifyInGameEnumComparer());
     }
 }

@@ -32,8 +32,7 @@ public class UI_DroneController : AbsSceneGamePlayController, IListenObserver
     public void OnDroneSpawn(IdDrone idDrone, int index)
     {
         droneViewer.SetStateDrone(index, true );
-        Sprite iconDrone = GetIconDrone(idDrone);
-        droneViewer.SetIcon(index, iconDrone);
+        droneViewer.SetIcon(index, GetIconDrone(idDrone));
     }
 
     public void OnDroneUpdate(IdDrone idDrone, int index, float currentTime, float maxTime )

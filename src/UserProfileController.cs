@@ -492,11 +492,8 @@ public class UserProfileController : MonoBehaviour
 
     public void ResetLevelCurrentMission()
     {
-        int level = dataPlayer.currentMissionLevel;
-
-        level = 0;
-        dataPlayer.currentMissionLevel = level;
-        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL, level);
+        dataPlayer.currentMissionLevel = 0;
+        PlayerPrefManager.SetDataUserSimple(USER_DATA_SIMPLE.CURRENT_MISSION_LEVEL, dataPlayer.currentMissionLevel);
     }
 
     public void UpdateCurrentMissionAmount(int amountBonus)

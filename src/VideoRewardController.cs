@@ -15,8 +15,7 @@ public class VideoRewardController : MonoBehaviour {
     internal static DateTime LastTimeResetVideoReward {
         get {
             if (PlayerPrefs.HasKey(LAST_TIME_RESET_VIDEO_REWARD)) {
-                long temp = Convert.ToInt64(PlayerPrefs.GetString(LAST_TIME_RESET_VIDEO_REWARD));
-                return DateTime.FromBinary(temp);
+                return DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(LAST_TIME_RESET_VIDEO_REWARD)));
             } else
                 return UnbiasedTime.Instance.Now.AddHours(-DataConfig.HOUR_TO_RESET_SESSION_VIDEO_REWARD);
         }

@@ -4,7 +4,6 @@ public class VideoRewardOffer1 : DataVideoReward {
     /// Also needs at least two plays recorded in numberPlayWithLevelExp.
     /// </summary>
     public override bool CanShow() {
-        bool numberCounter = base.CanShow();
-        return numberCounter && DataController.instance.UserProfile.dataPlayer.numberPlayWithLevelExp >= 2;
+        return base.CanShow() && DataController.instance.UserProfile.dataPlayer.numberPlayWithLevelExp >= 2;
     }
 }
