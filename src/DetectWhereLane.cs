@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class DetectWhereLane : MonoBehaviour
 {
-    private const int ID_JOB_MIDDLE_LANE = 209;
-    private const int ID_JOB_LEFT_LANE = 215;
-    private const int ID_JOB_RIGHT_LANE = 221;
+    private const int ID_JOB_MIDDLE_LANE = (int)IdJobBase.SECOND_IN_MIDDLE_LANE_1_RACE;
+    private const int ID_JOB_LEFT_LANE = (int)IdJobBase.SECOND_IN_LEFT_LANE_1_RACE;
+    private const int ID_JOB_RIGHT_LANE = (int)IdJobBase.SECOND_IN_RIGHT_LANE_1_RACE;
 
     private AbsVehicleController vehicleController;
     private ScenePlayController scenePlayController;

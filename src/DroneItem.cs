@@ -13,13 +13,13 @@ public class DroneItem : AbsItemInGame
 	}
 
 	/// <summary>
-	/// Plays the pickup sound and reports job ids 216 and 217 to job listeners.
+	/// Plays the pickup sound and reports the USE_DRONE and USE_DRONE_1_RACE jobs to job listeners.
 	/// </summary>
 	public override void HandleItemCollection()
 	{
 		AudioAssistant.Shot("drone_collect");
-		scenePlayController.evenGamePlayManager.UpdateJobData(216);
-		scenePlayController.evenGamePlayManager.UpdateJobData(217);
+		scenePlayController.evenGamePlayManager.UpdateJobData((int)IdJobBase.USE_DRONE);
+		scenePlayController.evenGamePlayManager.UpdateJobData((int)IdJobBase.USE_DRONE_1_RACE);
 	}
 
 	/// <summary>

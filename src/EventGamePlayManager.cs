@@ -67,7 +67,7 @@ public class EventGamePlayManager : MonoBehaviour
 	public Action<IdBonusLevel> OnBeforeEndBonusLevel;
 
 	/// <summary>
-	/// Takes a job id, e.g. 216 and 217 on drone pickup.
+	/// Takes a job id, e.g. USE_DRONE and USE_DRONE_1_RACE on drone pickup.
 	/// </summary>
 	public Action<int> UpdateJobData;
 

@@ -29,7 +29,7 @@ public class GemItem : AbsItemInGame
         AudioAssistant.Shot("GemCollect");
         // The mission progress update goes in before the gem is added. OnGemChange is then passed
         // the round total that already includes this gem.
-        this.scenePlayController.evenGamePlayManager.UpdateJobData(220);
+        this.scenePlayController.evenGamePlayManager.UpdateJobData((int)IdJobBase.COLLECT_GEM);
         ResultCollection.Instance.AddGem(VALUE_GEM);
         this.scenePlayController.evenGamePlayManager.OnGemChange(ResultCollection.Instance.gem);
      
