@@ -46,9 +46,9 @@ public class FreezeDroneController : BaseDroneController
         counterToStartIncreaseSpeed = inforParameterDrone.timeToDie - timeDelayToStartIncreaseSpeed;
         counterToDie = inforParameterDrone.timeToDie;
 
-        // Pool id 16 is used here as the freeze background effect; FxDroneFreeze is read from the
-        // spawned object.
-        goFreezeDrone = scenePlayController.poolManager.SpawnGameObj(16);
+        // The FX_DRONE_FREEZE pool object is the freeze background effect; FxDroneFreeze is read
+        // from the spawned object.
+        goFreezeDrone = scenePlayController.poolManager.SpawnGameObj((int)IdObjIngame.FX_DRONE_FREEZE);
         scenePlayController.listObjectController.Add(goFreezeDrone.GetComponent<AbsObjectController>());
         
         fxDroneFreeze = goFreezeDrone.GetComponent<FxDroneFreeze>();

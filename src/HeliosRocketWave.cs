@@ -119,7 +119,7 @@ public class HeliosRocketWave : UbhBaseShot
 
         // When the pool returns null, only this rocket's warning is dropped. The rest of the
         // volley continues.
-        warningRocket = boss.sceneController.poolManager.SpawnGameObj(10);
+        warningRocket = boss.sceneController.poolManager.SpawnGameObj((int)IdObjIngame.WARNING_ROCKET_BOSS);
         if (warningRocket == null)
         {
             yield break;
