@@ -32,11 +32,11 @@ public class DroneSpawnController : MonoBehaviour
 		{
 			return;
 		}
-		// If the algorithm picks id 55 while a DRONE_FREEZE drone is in play, id 50 is spawned
-		// instead.
-		if (num == 55 && HaveDrone(IdDrone.DRONE_FREEZE))
+		// If the algorithm picks DRONE_FREEZE while a DRONE_FREEZE drone is in play, DRONE_NORMAL
+		// is spawned instead.
+		if (num == (int)IdDrone.DRONE_FREEZE && HaveDrone(IdDrone.DRONE_FREEZE))
 		{
-			num = 50;
+			num = (int)IdDrone.DRONE_NORMAL;
 		}
 		BaseDroneController baseDroneController = scenePlayController.poolManager.SpawnDrone(num);
 		// Maps the drone id to its row in listDataDrone.
