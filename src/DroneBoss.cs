@@ -60,9 +60,9 @@ public class DroneBoss : MonoBehaviour
 		// Nothing moves until SetParentPos has supplied an anchor.
 		if (!(mTransBoss == null))
 		{
-			// Each frame covers 5 * deltaTime of the remaining gap, e.g. about 8% at 60 fps, so
-			// the drone slows as it closes in.
-			mTrans.position = Vector3.Lerp(mTrans.position, mTransBoss.position, 5f * Time.deltaTime);
+			// Each frame covers speedFolowwer * deltaTime of the remaining gap, e.g. about 8% at
+			// 60 fps, so the drone slows as it closes in.
+			mTrans.position = Vector3.Lerp(mTrans.position, mTransBoss.position, speedFolowwer * Time.deltaTime);
 		}
 	}
 

@@ -21,11 +21,11 @@ public class EnergyRegener : MonoBehaviour
 	{
 		get
 		{
-			return PlayerPrefs.GetInt("KEY_CHECK_IS_COUNTER") == 1;
+			return PlayerPrefs.GetInt(keyCheckIsCounter) == 1;
 		}
 		set
 		{
-			PlayerPrefs.SetInt("KEY_CHECK_IS_COUNTER", value ? 1 : 0);
+			PlayerPrefs.SetInt(keyCheckIsCounter, value ? 1 : 0);
 		}
 	}
 
@@ -34,7 +34,7 @@ public class EnergyRegener : MonoBehaviour
 		timeSpan = new TimeSpan(0, 30, 0);
 		// The interval is 30 minutes; the handler below reacts to every fuel or unlimited-energy
 		// change.
-		counter = CounterRegen.CreateACounter("KEY_REGEN_ENERGY", timeSpan, OnRegenDone, base.transform);
+		counter = CounterRegen.CreateACounter(keyRegen, timeSpan, OnRegenDone, base.transform);
 		PlayerPrefManager.UpdateData = (PlayerPrefManager.SimpleMethod)Delegate.Combine(PlayerPrefManager.UpdateData, new PlayerPrefManager.SimpleMethod(UpdateStateFuel));
 	}
 
