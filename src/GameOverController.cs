@@ -127,9 +127,9 @@ public class GameOverController : AbsExtraScreenController
         {
             Sprite avatarRival = dataController.dataResource.GetAvatarRival(listRivalPass[i].IdSprite);
             ProcessPanel.DoKillRival(avatarRival, listRivalPass[i].Name);
-            // Reward icon index 3 is used for each rival passed; 3 icons fly from the rival avatar
+            // The exp reward icon is used for each rival passed; 3 icons fly from the rival avatar
             // to the currency target.
-            int indexReward = 3;
+            int indexReward = (int)TypeGift.EXP;
             dataController.SpawnCurrency(dataController.dataResource.listIconReward[indexReward],
                 dataController.dataResource.listFxIconReward[indexReward],
                 avatarRivalTransf.position, targetTransformCurrency.position, 3);
