@@ -237,21 +237,21 @@ public class DataPlayer
     }
 
     /// <summary>
-    /// Pickup 102 is left out, pickup 101 is given at level 1, and every other pickup is given at
-    /// its maximum level, one of each.
+    /// The FEVER_1 pickup is left out, NITRO is given at level 1, and every other pickup is given
+    /// at its maximum level, one of each.
     /// </summary>
     private void GetDataPickUpFakeTut(List<ShopDataPickUp> listPickups)
     {
         for (int idx = 0; idx < listPickups.Count; idx++)
         {
-            if (listPickups[idx].id != 102)
+            if (listPickups[idx].id != (int)IdPickUp.FEVER_1)
             {
                 PickupInventory vehicle = new PickupInventory();
                 vehicle.quantity = 1;
                 int id = listPickups[idx].id;
                 vehicle.id = id;
 
-                if (id == 101)
+                if (id == (int)IdPickUp.NITRO)
                 {
                     vehicle.level = 1;
                 }

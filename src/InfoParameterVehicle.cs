@@ -169,38 +169,38 @@ public class InfoParameterVehicle
 
     public virtual void InitDataItem() {
         DataController dataCT = DataController.instance;
-        // Pick-ups 102 and 106 may be locked; a locked one uses table index 0.
-        int level102 = 0, level106 = 0;
-        if (dataCT.UserProfile.IsThisPickUpUnlocked(102)) {
-            level102 = dataCT.UserProfile.GetDataPickUp(102).level - 1;
+        // The FEVER_1 and FEVER_2 pick-ups may be locked; a locked one uses table index 0.
+        int levelFever1 = 0, levelFever2 = 0;
+        if (dataCT.UserProfile.IsThisPickUpUnlocked((int)IdPickUp.FEVER_1)) {
+            levelFever1 = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.FEVER_1).level - 1;
         }
-        if (dataCT.UserProfile.IsThisPickUpUnlocked(106)) {
-            level106 = dataCT.UserProfile.GetDataPickUp(106).level - 1;
+        if (dataCT.UserProfile.IsThisPickUpUnlocked((int)IdPickUp.FEVER_2)) {
+            levelFever2 = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.FEVER_2).level - 1;
         }
 
         // The saved level is 1-based; subtracting 1 turns it into an index into the duration and
         // value arrays.
-        int level103 = dataCT.UserProfile.GetDataPickUp(103).level - 1;
-        int level104 = dataCT.UserProfile.GetDataPickUp(104).level - 1;
-        int level105 = dataCT.UserProfile.GetDataPickUp(105).level - 1;
-        int level101 = dataCT.UserProfile.GetDataPickUp(101).level - 1;
-        int level100 = dataCT.UserProfile.GetDataPickUp(100).level - 1;
+        int levelMagnet = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.MAGNETIC_FIELD).level - 1;
+        int levelHealthPack = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.HEALTH_PACK).level - 1;
+        int levelDamage = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.DAMAGE).level - 1;
+        int levelNitro = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.NITRO).level - 1;
+        int levelRepBoost = dataCT.UserProfile.GetDataPickUp((int)IdPickUp.REP_BOOST).level - 1;
 
-        this.maxTimeFever1 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[102]].duration[level102];
-        this.maxTimeFever2 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[106]].duration[level106];
-        this.valueCoinInFever1 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[102]].value[level102];
-        this.valueCoinInFever2 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[106]].value[level106];
+        this.maxTimeFever1 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.FEVER_1]].duration[levelFever1];
+        this.maxTimeFever2 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.FEVER_2]].duration[levelFever2];
+        this.valueCoinInFever1 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.FEVER_1]].value[levelFever1];
+        this.valueCoinInFever2 = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.FEVER_2]].value[levelFever2];
 
-        this.maxTimeMagnet = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[103]].duration[level103];
+        this.maxTimeMagnet = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.MAGNETIC_FIELD]].duration[levelMagnet];
 
-        this.healthPack = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[104]].value[level104];
+        this.healthPack = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.HEALTH_PACK]].value[levelHealthPack];
 
-        // maxDamage is read from pick-up 105's duration table.
-        this.maxDamage = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[105]].duration[level105];
+        // maxDamage is read from the DAMAGE pick-up's duration table.
+        this.maxDamage = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.DAMAGE]].duration[levelDamage];
 
-        this.maxTimeNitro = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[101]].duration[level101];
+        this.maxTimeNitro = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.NITRO]].duration[levelNitro];
 
-        this.maxTimeRepBoost = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[100]].duration[level100];
+        this.maxTimeRepBoost = dataCT.dataInput.listDataPickUp[DataConfig.HASH_ID_PICK_UP[(int)IdPickUp.REP_BOOST]].duration[levelRepBoost];
     }
 
     public virtual void InitDataPoint(ShopDataVehicle dataVehicle) {
