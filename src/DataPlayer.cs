@@ -74,12 +74,12 @@ public class DataPlayer
 
         // The same value serves two roles: it indexes HASH_ID_VEHICLE to find the shop list
         // position, and it is also stored directly as idVehicleSelect.
-        const int idxVehicleDefaulFakeTut = 18;
-        int idVehicle = DataConfig.HASH_ID_VEHICLE[idxVehicleDefaulFakeTut];
-        ShopDataVehicle dataVehicle = inputData.listDataVehicle[idVehicle];
+        const int idVehicleFakeTut = (int)IdVehicle.VEHICLE9;
+        int indexVehicle = DataConfig.HASH_ID_VEHICLE[idVehicleFakeTut];
+        ShopDataVehicle dataVehicle = inputData.listDataVehicle[indexVehicle];
         GetDataVehicleFake(dataVehicle, inputData.listDataGunSet);
         // Set after GetDataSimpleUser so it overrides the saved selection for the tutorial run.
-        idVehicleSelect = idxVehicleDefaulFakeTut;
+        idVehicleSelect = idVehicleFakeTut;
 
         GetDataDroneFakeTut(inputData.listDataDrone);
         GetDataPickUpFakeTut(inputData.listDataPickUp);
