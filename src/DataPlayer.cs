@@ -210,10 +210,10 @@ public class DataPlayer
 
             if (quantity >= 1)
             {
-                DataInventoryAvatar vehicle = new DataInventoryAvatar();
-                vehicle.quantity = quantity;
-                vehicle.id = id;
-                listAvatarInventory.Add(vehicle);
+                DataInventoryAvatar avatar = new DataInventoryAvatar();
+                avatar.quantity = quantity;
+                avatar.id = id;
+                listAvatarInventory.Add(avatar);
             }
         }
     }
@@ -227,11 +227,11 @@ public class DataPlayer
 
             if (quantity >= 1)
             {
-                PickupInventory vehicle = new PickupInventory();
-                vehicle.quantity = quantity;
-                vehicle.id = id;
-                vehicle.level = PlayerPrefManager.GetLevelPickUp(id, 1);
-                listPickUpInventory.Add(vehicle);
+                PickupInventory pickup = new PickupInventory();
+                pickup.quantity = quantity;
+                pickup.id = id;
+                pickup.level = PlayerPrefManager.GetLevelPickUp(id, 1);
+                listPickUpInventory.Add(pickup);
             }
         }
     }
@@ -246,21 +246,21 @@ public class DataPlayer
         {
             if (listPickups[idx].id != (int)IdPickUp.FEVER_1)
             {
-                PickupInventory vehicle = new PickupInventory();
-                vehicle.quantity = 1;
+                PickupInventory pickup = new PickupInventory();
+                pickup.quantity = 1;
                 int id = listPickups[idx].id;
-                vehicle.id = id;
+                pickup.id = id;
 
                 if (id == (int)IdPickUp.NITRO)
                 {
-                    vehicle.level = 1;
+                    pickup.level = 1;
                 }
                 else
                 {
-                    vehicle.level = listPickups[idx].quanityCoinUpgrade.Length;
+                    pickup.level = listPickups[idx].quanityCoinUpgrade.Length;
                 }
 
-                listPickUpInventory.Add(vehicle);
+                listPickUpInventory.Add(pickup);
             }
         }
     }
@@ -274,10 +274,10 @@ public class DataPlayer
 
             if (quantity >= 1)
             {
-                GunSetInventory vehicle = new GunSetInventory();
-                vehicle.quantity = quantity;
-                vehicle.id = id;
-                listGunSetInventory.Add(vehicle);
+                GunSetInventory gunSet = new GunSetInventory();
+                gunSet.quantity = quantity;
+                gunSet.id = id;
+                listGunSetInventory.Add(gunSet);
             }
         }
     }
@@ -290,11 +290,11 @@ public class DataPlayer
             int quantity = PlayerPrefManager.GetQuantityJob(id);
             if (quantity >= 1)
             {
-                JobInventory vehicle = new JobInventory();
-                vehicle.quantity = quantity;
-                vehicle.id = id;
+                JobInventory job = new JobInventory();
+                job.quantity = quantity;
+                job.id = id;
 
-                listJobInventory.Add(vehicle);
+                listJobInventory.Add(job);
             }
         }
     }
@@ -308,12 +308,12 @@ public class DataPlayer
 
             if (quantity >= 1)
             {
-                DroneInventory vehicle = new DroneInventory();
-                vehicle.quantity = quantity;
-                vehicle.id = id;
-                vehicle.level = PlayerPrefManager.GetLevelDrone(id, 1);
-                vehicle.rankMax = PlayerPrefManager.GetRankDrone(id, 1);
-                listDroneInventory.Add(vehicle);
+                DroneInventory drone = new DroneInventory();
+                drone.quantity = quantity;
+                drone.id = id;
+                drone.level = PlayerPrefManager.GetLevelDrone(id, 1);
+                drone.rankMax = PlayerPrefManager.GetRankDrone(id, 1);
+                listDroneInventory.Add(drone);
             }
         }
     }
@@ -325,13 +325,13 @@ public class DataPlayer
     {
         for (int idx = 0; idx < listDrones.Count; idx++)
         {
-            int id = listDrones[idx].id; DroneInventory vehicle = new DroneInventory();
-            vehicle.quantity = 1;
-            vehicle.id = id;
-            vehicle.level = 1;
-            vehicle.rankMax = 1;
+            int id = listDrones[idx].id; DroneInventory drone = new DroneInventory();
+            drone.quantity = 1;
+            drone.id = id;
+            drone.level = 1;
+            drone.rankMax = 1;
 
-            listDroneInventory.Add(vehicle);
+            listDroneInventory.Add(drone);
         }
     }
 
