@@ -27,24 +27,24 @@ public class DroneSpawnController : MonoBehaviour
 
 	private void SpawnDrone(DronePositionState posStart)
 	{
-		int num = (int)spawnDroneAlgorithm.SpawnDrone();
-		if (num == (int)IdDrone.NONE)
+		int idDrone = (int)spawnDroneAlgorithm.SpawnDrone();
+		if (idDrone == (int)IdDrone.NONE)
 		{
 			return;
 		}
 		// If the algorithm picks DRONE_FREEZE while a DRONE_FREEZE drone is in play, DRONE_NORMAL
 		// is spawned instead.
-		if (num == (int)IdDrone.DRONE_FREEZE && HaveDrone(IdDrone.DRONE_FREEZE))
+		if (idDrone == (int)IdDrone.DRONE_FREEZE && HaveDrone(IdDrone.DRONE_FREEZE))
 		{
-			num = (int)IdDrone.DRONE_NORMAL;
+			idDrone = (int)IdDrone.DRONE_NORMAL;
 		}
-		BaseDroneController baseDroneController = scenePlayController.poolManager.SpawnDrone(num);
+		BaseDroneController baseDroneController = scenePlayController.poolManager.SpawnDrone(idDrone);
 		// Maps the drone id to its row in listDataDrone.
-		int index = DataConfig.HASH_ID_DRONE[num];
+		int index = DataConfig.HASH_ID_DRONE[idDrone];
 		// The anchor is set and the drone is listed before Init runs.
 		baseDroneController.SetParentPos(posStart);
 		scenePlayController.listDroneController.Add(baseDroneController);
-		DroneInventory droneData = DataController.instance.UserProfile.GetDataDrone(num);
+		DroneInventory droneData = DataController.instance.UserProfile.GetDataDrone(idDrone);
 		baseDroneController.Init(scenePlayController, droneData.level, posStart.index, DataController.instance.dataInput.listDataDrone[index]);
 	}
 

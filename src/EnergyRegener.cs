@@ -57,10 +57,10 @@ public class EnergyRegener : MonoBehaviour
 			int fuel = uSerProFile.dataPlayer.fuel;
 			if (fuel < fuelMax)
 			{
-				int num = fuelMax - fuel;
+				int fuelMissing = fuelMax - fuel;
 				// Clamped to the room left below fuelMax, e.g. fuel 3, max 5, regen 4 adds 2.
-				int amountRegen2 = (num > amountRegen) ? amountRegen : num;
-				uSerProFile.UpdateFuel(amountRegen2);
+				int amountAdded = (fuelMissing > amountRegen) ? amountRegen : fuelMissing;
+				uSerProFile.UpdateFuel(amountAdded);
 			}
 		}
 	}

@@ -73,18 +73,18 @@ public class HomingDroneBulletWave : UbhBaseShot
 
         for (int i = 0; i < m_bulletNum; i++)
         {
-            UbhBullet b = ScenePlayController.instance.poolManager.SpawnBullet((int) idWeapon);
+            UbhBullet bullet = ScenePlayController.instance.poolManager.SpawnBullet((int) idWeapon);
             // An empty pool ends the volley early. Bullets already spawned stay in play.
-            if (b == null)
+            if (bullet == null)
                 break;
 
-            b.damage = ship.inforParameterDrone.damage;
-            b.gameObject.SetActive(true);
-            b.transform.rotation = transform.rotation;
-            b.transform.position = listPos[i].position;
+            bullet.damage = ship.inforParameterDrone.damage;
+            bullet.gameObject.SetActive(true);
+            bullet.transform.rotation = transform.rotation;
+            bullet.transform.position = listPos[i].position;
             // Each bullet gets its own random angle between -10 and 10 degrees.
             m_angle = Random.Range(-10, 10f);
-            ShotBullet(b, m_bulletSpeed, m_angle, true, ScenePlayController.instance.GetNearestEnemy(transform), 210,
+            ShotBullet(bullet, m_bulletSpeed, m_angle, true, ScenePlayController.instance.GetNearestEnemy(transform), 210,
                 true, 20, 5);
             FinishedShot();
         }
