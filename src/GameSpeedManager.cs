@@ -21,9 +21,9 @@ public class GameSpeedManager : MonoBehaviour
         // Keys are taken in the dictionary's iteration order; ChangeSpeed assumes they ascend by
         // distance.
         distances = new List<int>(68);
-        foreach (var distanceAndSpeed in distanceAndSpeed)
+        foreach (var pair in distanceAndSpeed)
         {
-            distances.Add(distanceAndSpeed.Key);
+            distances.Add(pair.Key);
         }
 
         indexDistanceCurrent = 0;

@@ -129,10 +129,10 @@ public class JobController : AbsExtraScreenController {
             if (reward.quantity == 0)
                 continue;
             dataController.UserProfile.UpdateReward(reward.TypeReward, reward.Quantity);
-            int idSpawn = (int)reward.TypeReward;
-            Sprite coinSprite = dataController.dataResource.listIconReward[idSpawn];
-            GameObject coinFxSprite = dataController.dataResource.listFxIconReward[idSpawn];
-            dataController.SpawnCurrency(coinSprite, coinFxSprite, this.transform.position,
+            int indexReward = (int)reward.TypeReward;
+            Sprite rewardSprite = dataController.dataResource.listIconReward[indexReward];
+            GameObject rewardFx = dataController.dataResource.listFxIconReward[indexReward];
+            dataController.SpawnCurrency(rewardSprite, rewardFx, this.transform.position,
             EventGlobalManager.Instance.OnGetRewardTransform(reward.TypeReward).position, 3);
         }
 
