@@ -132,41 +132,41 @@ public class DataResource : SerializedScriptableObject
 
     protected virtual void OnDeserializeGunSet()
     {
-        Dictionary<IndexGunSet, Dictionary<IdWeapon, Sprite>> comparer =
+        Dictionary<IndexGunSet, Dictionary<IdWeapon, Sprite>> gunSetSprites =
             new Dictionary<IndexGunSet, Dictionary<IdWeapon, Sprite>>(this.spriteGuns.Count, new GunSetEnumComparer());
 
         foreach (KeyValuePair<IndexGunSet, Dictionary<IdWeapon, Sprite>> pair in this.spriteGuns)
         {
-            Dictionary<IdWeapon, Sprite> anotherComparer =
+            Dictionary<IdWeapon, Sprite> weaponSprites =
                 new Dictionary<IdWeapon, Sprite>(pair.Value, new IdWeaponEnumComparer());
 
-            comparer.Add(pair.Key, anotherComparer);
+            gunSetSprites.Add(pair.Key, weaponSprites);
         }
 
-        this.spriteGuns = comparer;
+        this.spriteGuns = gunSetSprites;
     }
 
     protected virtual void OnDeserializeEnemy()
     {
         // Throws if spriteEnemys was not deserialized, since the copy constructor needs a non-null
         // source; headLights and spriteGuns fail the same way through .Count.
-        Dictionary<IdEnemy, ListSprite> comparer =
+        Dictionary<IdEnemy, ListSprite> enemySprites =
             new Dictionary<IdEnemy, ListSprite>(this.spriteEnemys, new IdEnemyEnumComparer());
-        this.spriteEnemys = comparer;
+        this.spriteEnemys = enemySprites;
     }
 
     protected virtual void OnDeserializeHeadLights()
     {
-        Dictionary<IdEnemy, Dictionary<IdVehicle, Sprite>> comparer =
+        Dictionary<IdEnemy, Dictionary<IdVehicle, Sprite>> enemyHeadLights =
             new Dictionary<IdEnemy, Dictionary<IdVehicle, Sprite>>(this.headLights.Count, new IdEnemyEnumComparer());
         foreach (KeyValuePair<IdEnemy, Dictionary<IdVehicle, Sprite>> pair in this.headLights)
         {
-            Dictionary<IdVehicle, Sprite> anotherComparer =
+            Dictionary<IdVehicle, Sprite> vehicleHeadLights =
                 new Dictionary<IdVehicle, Sprite>(pair.Value, new IdVehicleEnumComparer());
 
-            comparer.Add(pair.Key, anotherComparer);
+            enemyHeadLights.Add(pair.Key, vehicleHeadLights);
         }
 
-        this.headLights = comparer;
+        this.headLights = enemyHeadLights;
     }
 }
