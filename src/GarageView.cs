@@ -284,10 +284,10 @@ public class GarageView : MonoBehaviour
 
         canvasTogglePanel.interactable = isUnlocked;
         canvasTogglePanel.alpha = isUnlocked ? 1 : 0;
-        // valueState, isCanBuy and strPrice carry over between rows. A row at max level keeps
+        // canUpgrade, isCanBuy and strPrice carry over between rows. A row at max level keeps
         // isCanBuy and strPrice from the previous row, but InitStateEnough still gets false
-        // because valueState is false.
-        var valueState = true;
+        // because canUpgrade is false.
+        var canUpgrade = true;
         var isCanBuy = false;
         bool isMax = true;
         this.btnUnlock.interactable = isEnoughLevel;
@@ -335,8 +335,8 @@ public class GarageView : MonoBehaviour
                         // A level equal to the array length means max; otherwise the array entry
                         // at the current level is the cost of the next step. For example, level 2
                         // of 5 costs entry 2 and shows 2/5.
-                        valueState = levelAmor < shopDataVehicle.quantityCoinUpgradeArmor.Length;
-                        if (valueState)
+                        canUpgrade = levelAmor < shopDataVehicle.quantityCoinUpgradeArmor.Length;
+                        if (canUpgrade)
                         {
                             var price = shopDataVehicle.quantityCoinUpgradeArmor[levelAmor];
                             strPrice = string.Format("{0}金币", Utils.RoundBigNumber(price));
@@ -346,8 +346,8 @@ public class GarageView : MonoBehaviour
                         break;
                     case 1:
                         var levelMachineGun = inventoryData.levelMachineGun;
-                        valueState = levelMachineGun < shopDataVehicle.quantityCoinUpgradeMachineGun.Length;
-                        if (valueState)
+                        canUpgrade = levelMachineGun < shopDataVehicle.quantityCoinUpgradeMachineGun.Length;
+                        if (canUpgrade)
                         {
                             var price = shopDataVehicle.quantityCoinUpgradeMachineGun[levelMachineGun];
                             strPrice = string.Format("{0}金币", Utils.RoundBigNumber(price));
@@ -359,8 +359,8 @@ public class GarageView : MonoBehaviour
                         break;
                     case 2: // side gun
                         var levelExtraGun = inventoryData.levelExtraGun;
-                        valueState = levelExtraGun < shopDataVehicle.quantityCoinUpgradeExtraGun.Length;
-                        if (valueState)
+                        canUpgrade = levelExtraGun < shopDataVehicle.quantityCoinUpgradeExtraGun.Length;
+                        if (canUpgrade)
                         {
                             // Level 0 means the side gun is not owned yet, so the first step is
                             // paid in gems instead of coins.
@@ -383,8 +383,8 @@ public class GarageView : MonoBehaviour
                         break;
                     case 3:
                         var levelAdvanceGun = inventoryData.levelAdvanceGun;
-                        valueState = levelAdvanceGun < shopDataVehicle.quantityCoinUpgradeAdvanceGun.Length;
-                        if (valueState)
+                        canUpgrade = levelAdvanceGun < shopDataVehicle.quantityCoinUpgradeAdvanceGun.Length;
+                        if (canUpgrade)
                         {
                             if (levelAdvanceGun == 0)
                             {
@@ -406,8 +406,8 @@ public class GarageView : MonoBehaviour
                     default:
                         break;
                 }
-                this.listElement[i].InitState(valueState, strPrice, strStatus);
-                this.listElement[i].InitStateEnough(valueState && isCanBuy);
+                this.listElement[i].InitState(canUpgrade, strPrice, strStatus);
+                this.listElement[i].InitStateEnough(canUpgrade && isCanBuy);
             }
 
             // The advance gun is not counted here, so a vehicle reads as max when armour, machine
