@@ -28,7 +28,7 @@ public class EnemyDemo : MonoBehaviour
 		{
 			direction *= -1;
 		}
-		pos.x += speed * Time.deltaTime * (float)direction;
+		pos.x += speed * Time.deltaTime * direction;
 		// pos is a Vector2, so assigning it sets z to 0.
 		base.transform.position = pos;
 	}

@@ -23,7 +23,7 @@ public struct JobBasicReward
         get {
             // With no level factors the base quantity is used. Level 0 always gives 1.
             if (factorFollowLevel.Length == 0) {
-                return (int)quantity;
+                return quantity;
             }
             var level = DataController.instance.UserProfile.dataPlayer.level;
             if (level == 0)
