@@ -35,7 +35,7 @@ public class DataPlayer
     public int currentIndexDataWatchBox;
     public bool isBought3DronePack;
     public List<int> listCurrentIndexJob = new List<int>();
-    public int idVehicleSelect = 10;
+    public int idVehicleSelect = (int)IdVehicle.VEHICLE1;
     public List<VehicleInventory> listVehicleInventory = new List<VehicleInventory>();
     public List<PickupInventory> listPickUpInventory = new List<PickupInventory>();
     public List<DataInventoryAvatar> listAvatarInventory = new List<DataInventoryAvatar>();
@@ -88,7 +88,7 @@ public class DataPlayer
 
     /// <summary>
     /// Missing keys fall back to the given defaults: fuelMax 5, current mission -1, selected
-    /// vehicle 10, sensitivity 1, otherwise 0.
+    /// vehicle VEHICLE1, sensitivity 1, otherwise 0.
     /// </summary>
     private void GetDataSimpleUser()
     {
@@ -108,7 +108,7 @@ public class DataPlayer
         listCurrentIndexJob.Add(PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.INDEX_JOB_TWO));
         listCurrentIndexJob.Add(PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.INDEX_JOB_THREE));
         indexJob = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.CURRENT_INDEX_JOB);
-        idVehicleSelect = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.ID_VEHICLE_SELECT, 10);
+        idVehicleSelect = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.ID_VEHICLE_SELECT, (int)IdVehicle.VEHICLE1);
         currentIndexDataWatchBox = PlayerPrefManager.GetDataUserSimple(USER_DATA_SIMPLE.CURRENT_INDEX_WATCHBOX_DATA);
 
         sensitivity = PlayerPrefManager.GetDataUserSimpleFloat(USER_DATA_SIMPLE.SENSITIVITY, 1f);
