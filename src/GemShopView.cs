@@ -114,14 +114,12 @@ public class GemShopView : MonoBehaviour
 
     public void SetAmountReceivedMini(int index, int amount)
     {
-        string amoutString = Utils.RoundBigNumber(amount);
-        listMiniPackElement[index].SetAmountReceive(amoutString);
+        listMiniPackElement[index].SetAmountReceive(Utils.RoundBigNumber(amount));
     }
 
     public void SetAmountReceivedMiddle(int index, int amount)
     {
-        string amoutString = Utils.RoundBigNumber(amount);
-        listMiddlePackElement[index].SetAmountReceive(amoutString);
+        listMiddlePackElement[index].SetAmountReceive(Utils.RoundBigNumber(amount));
     }
 
     public void SetAmountReceivedSpecial(int index, int amount, bool isHaveBonus, int amountCoinBonus)
