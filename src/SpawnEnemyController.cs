@@ -110,7 +110,7 @@ public class SpawnEnemyController : MonoBehaviour
 
         for (int i = 0; i < this.blockOrders.Length; i++)
         {
-            this.blockOrders[i] = MzU.ParseEnum<TypeBlock>(levelOrderBlock[i]);
+            this.blockOrders[i] = EnumHelper.ParseEnum<TypeBlock>(levelOrderBlock[i]);
         }
 
         // -1 makes the first CheckStateSpawnBlock load a block before any row is read.

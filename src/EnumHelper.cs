@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Small parsing helpers.
 /// </summary>
-public static class MzU
+public static class EnumHelper
 {
     /// <summary>
     /// Parses an enum member name, ignoring case and surrounding spaces; throws on an unknown name.
