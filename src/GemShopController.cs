@@ -698,8 +698,8 @@ public class GemShopController : AbsMainMenuController
             // behind it.
             dataController.UserProfile.UpdateBoughtTimeVoyager();
             InitState();
-            ResultCollection.Instance.idDroneOpenned = 55;
-            EventMainMenuManager.instance.OnClickOpenExtraPanel(22, false);
+            ResultCollection.Instance.idDroneOpenned = (int)IdDrone.DRONE_FREEZE;
+            EventMainMenuManager.instance.OnClickOpenExtraPanel((int)IndexExtraUIObject.AFTER_FREEZE_PACK, false);
             return;
         }
     }

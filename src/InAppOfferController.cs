@@ -36,7 +36,7 @@ public class InAppOfferController : AbsExtraScreenController
                 Singleton<PiggyController>.Instance.UpgradePiggy(dataController.PiggyProfile.CurrentlevelPiggy + 1);
                 break;
             case InAppPackageNonConsumableIndex.car8_Bonus:
-                dataController.UserProfile.UnlockACar(17);
+                dataController.UserProfile.UnlockACar((int)IdVehicle.VEHICLE8);
                 break;
             case InAppPackageNonConsumableIndex.crewPack1:
                 foreach (ShopDataSpecialPack pack in dataController.dataInput.listSpecialPacks)
