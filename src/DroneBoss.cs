@@ -58,7 +58,7 @@ public class DroneBoss : MonoBehaviour
 	protected virtual void MoveToBoss()
 	{
 		// Nothing moves until SetParentPos has supplied an anchor.
-		if (!(mTransBoss == null))
+		if (mTransBoss != null)
 		{
 			// Each frame covers speedFolowwer * deltaTime of the remaining gap, e.g. about 8% at
 			// 60 fps, so the drone slows as it closes in.

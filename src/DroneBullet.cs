@@ -49,7 +49,7 @@ public class DroneBullet : UbhBullet
 	private void ChangeHoming()
 	{
 		// Only a target that was set and has gone inactive is replaced; a null target stays null.
-		if (m_homing && !(m_homingTarget == null) && !m_homingTarget.gameObject.activeSelf)
+		if (m_homing && m_homingTarget != null && !m_homingTarget.gameObject.activeSelf)
 		{
 			m_homingTarget = ScenePlayController.instance.GetNearestEnemy(base.transform);
 		}

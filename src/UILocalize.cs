@@ -46,7 +46,7 @@ public class UILocalize : LocalizeBehaviour
                         label.text = value;
                     }
                 }
-                else if (!(image != null) && textMeshProUGUI != null)
+                else if (image == null && textMeshProUGUI != null)
                 {
                     textMeshProUGUI.text = value;
                 }
