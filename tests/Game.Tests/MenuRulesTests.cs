@@ -178,11 +178,7 @@ public class MenuRulesTests
     public void ARivalMovingUpFromBelowThePlayerIsShownAtItsOwnRankWithItsOwnScore()
     {
         using GameSession game = StartPlayer();
-        List<RivalData> rivals = Profile.dataPlayer.listRivalData;
-        for (int i = 1; i < rivals.Count; i++)
-        {
-            rivals[i].Score = 2010 - 200 * i;
-        }
+        List<RivalData> rivals = RewardsTests.RivalsWithFallingScores();
         RivalData mover = rivals[9];
         mover.ScoreChange = 300;
         Profile.UpdateRivalData(rivals);

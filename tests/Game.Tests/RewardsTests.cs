@@ -27,6 +27,27 @@ public class RewardsTests
         return game;
     }
 
+    // Offer 4 greets a player who has been away for more than two days.
+    private static GameSession StartPlayerBackAfterThreeDays()
+    {
+        GameSession game = new GameSession();
+        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
+        PlayerPrefManager.DayNearestOutGame = DateTime.Now.AddDays(-3);
+        game.Start();
+        return game;
+    }
+
+    // Every rival below the player's own row scores 200 less than the one above it, from 1810 down.
+    internal static List<RivalData> RivalsWithFallingScores()
+    {
+        List<RivalData> rivals = Profile.dataPlayer.listRivalData;
+        for (int i = 1; i < rivals.Count; i++)
+        {
+            rivals[i].Score = 2010 - 200 * i;
+        }
+        return rivals;
+    }
+
     // The game keeps clock times as DateTime.ToBinary strings; this moves one back as if that time had passed.
     private static void ShiftBack(string key, TimeSpan span) =>
         PlayerPrefs.SetString(key, DateTime.FromBinary(long.Parse(PlayerPrefs.GetString(key))).Add(-span).ToBinary().ToString());
@@ -80,11 +101,7 @@ public class RewardsTests
     [Fact]
     public void VideoOfferOpensByItsRuleAndPaysItsLevelScaledRewardsOnlyForAFinishedVideo()
     {
-        using GameSession game = new GameSession();
-        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
-        // Offer 4 greets a player who has been away for more than two days.
-        PlayerPrefManager.DayNearestOutGame = DateTime.Now.AddDays(-3);
-        game.Start();
+        using GameSession game = StartPlayerBackAfterThreeDays();
         string screen = game.Run("back", "show");
         Assert.Contains("UI_VideoRewardOffer4Controller(Clone)/txtDescription: ", screen);
         DataVideoReward offer = DataController.instance.dataInput.listDataReward[3];
@@ -110,10 +127,7 @@ public class RewardsTests
     [Fact]
     public void AVideoWatchedOnOneOfferPaysOnlyThatOfferAndNotAnEarlierClosedOne()
     {
-        using GameSession game = new GameSession();
-        PlayerPrefs.SetInt("KEY_FIRST_TIME_TUTORIAL", 0);
-        PlayerPrefManager.DayNearestOutGame = DateTime.Now.AddDays(-3);
-        game.Start();
+        using GameSession game = StartPlayerBackAfterThreeDays();
         game.Run("back", "back");
         Assert.Null(Object.FindObjectOfType<UI_VideoRewardOffer4Controller>());
 
@@ -215,11 +229,7 @@ public class RewardsTests
     public void RankingListsRivalsAndPlayerByScoreMovesChangedRivalsInTurnAndSavesThem()
     {
         using GameSession game = StartPlayer();
-        List<RivalData> rivals = Profile.dataPlayer.listRivalData;
-        for (int i = 1; i < rivals.Count; i++)
-        {
-            rivals[i].Score = 2010 - 200 * i;
-        }
+        List<RivalData> rivals = RivalsWithFallingScores();
         RivalData last = rivals[9], nextToLast = rivals[8];
         last.ScoreChange = 1500;
         nextToLast.ScoreChange = 1050;
